@@ -1,0 +1,22 @@
+namespace BestHTTP.Decompression.Zlib
+{
+    public static class ZlibConstants
+    {
+        /// <summary>
+        /// 15 window bits means a 2^15 = 32768-byte history window.
+        /// </summary>
+        public const int WindowBitsMax = 15;
+        public const int WindowBitsDefault = 15;
+        public const int Z_OK = 0;
+        public const int Z_STREAM_END = 1;
+        public const int Z_NEED_DICT = 2;
+        /// <summary>
+        /// The error codes are negative, while Z_OK and Z_STREAM_END are not.
+        /// </summary>
+        public const int Z_STREAM_ERROR = -2;
+        public const int Z_DATA_ERROR = -3;
+        public const int Z_BUF_ERROR = -5;
+        public const int WorkingBufferSizeDefault = 16384;
+        public const int WorkingBufferSizeMin = 1024;
+    }
+}
