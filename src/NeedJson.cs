@@ -169,9 +169,8 @@ public class NeedJson : MonoBehaviour {
                
                 nameDataList[i].cnName = name;
                 nameDataList[i].objName = _objName;
-                // When an existing entry is updated, the method returns before reaching the file
-                // write below.
-                return;
+                // An existing entry is updated in place, then the file is written below.
+                break;
             }
           
         }

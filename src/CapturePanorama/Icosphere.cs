@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace CapturePanorama
@@ -83,9 +84,35 @@ namespace CapturePanorama
 			return mesh;
 		}
 
+		// Splits each triangle into four; each edge's midpoint is made once and pushed onto the
+		// sphere of the mesh's radius.
 		static void Refine (Mesh m)
 		{
-			throw new Exception("TODO");
+			var verts = new List<Vector3>(m.vertices);
+			var tris = m.triangles;
+			var newTris = new List<int>(tris.Length * 4);
+			var midpoints = new Dictionary<long, int>();
+			float radius = verts[0].magnitude;
+
+			Func<int, int, int> midpoint = (a, b) => {
+				long key = ((long)Math.Min(a, b) << 32) | (long)Math.Max(a, b);
+				int index;
+				if (!midpoints.TryGetValue(key, out index)) {
+					index = verts.Count;
+					verts.Add(((verts[a] + verts[b]) * 0.5f).normalized * radius);
+					midpoints[key] = index;
+				}
+				return index;
+			};
+
+			for ( int i = 0 ; i < tris.Length ; i += 3 ) {
+				int a = tris[i], b = tris[i + 1], c = tris[i + 2];
+				int ab = midpoint(a, b), bc = midpoint(b, c), ca = midpoint(c, a);
+				newTris.AddRange(new int[] { a, ab, ca,  b, bc, ab,  c, ca, bc,  ab, bc, ca });
+			}
+
+			m.vertices = verts.ToArray();
+			m.triangles = newTris.ToArray();
 		}
 	}
 }
