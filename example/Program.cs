@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -13,7 +12,7 @@ static class Program
 {
     static int Main()
     {
-        Console.OutputEncoding = Encoding.UTF8;
+        Console.OutputEncoding = new UTF8Encoding(false);
         Application.dataPath = Path.GetFullPath("Assets").Replace("\\", "/");
 
         new GameObject("Canvas");

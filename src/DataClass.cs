@@ -179,7 +179,7 @@ public class HandlerUpdate : MonoBehaviour,UnityEngine.EventSystems.IPointerEnte
             }
             sum += 1;
             // Hides down when the page just reached is the last one.
-            if ((sum + 2) * 8 > objList.Count)
+            if ((sum + 1) * 8 >= objList.Count)
             {
                 downButton.gameObject.SetActive(false);
             }
@@ -198,7 +198,6 @@ public class HandlerUpdate : MonoBehaviour,UnityEngine.EventSystems.IPointerEnte
                 if ((sum + 1) * 8 > objList.Count)
                 {
                     listCount = objList.Count;
-                    upButton.gameObject.SetActive(false);
                 }
                 else
                 {

@@ -37,7 +37,6 @@ public class MainManager : MonoBehaviour {
     public GameObject CreateNodeButton(Transform parent, int index)
     {
         GameObject go = Instantiate(nodeButton);
-        go.name = nodeButton.name;
         go.transform.SetParent(parent, false);
         go.transform.localPosition = new Vector3(0, -index * rowHeight, 0);
         return go;

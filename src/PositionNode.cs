@@ -370,6 +370,8 @@ public class PositionNode : MonoBehaviour
         else
         {
             vectorData = butObj.transform.Find("LeftButton").GetComponent<Node>().data.vectorData;
+            // Kept here: the type-2 listener below selects object 0 and overwrites the uuid.
+            string uuid = vectorData.rotation_uuid;
             // The stored values are sent through their string form and parsed back to float.
             // float.Parse throws if that text is not a number.
             rotationV3 = new Vector3(float.Parse(vectorData.vector_x_Value.ToString()), float.Parse(vectorData.vector_y_Value.ToString()), float.Parse(vectorData.vector_z_Value.ToString()));
@@ -403,12 +405,12 @@ public class PositionNode : MonoBehaviour
                 positionTypeDropdown.value = 0;
             }
 
-            //如果ID存在与该类的text字段内
-            for (int i = 0; i < objList.Count; i++)
+            //如果ID存在与该类的text字段内 (only a From Object node has one)
+            for (int i = 0; i < objList.Count && out_int == 2; i++)
             {
                 foreach (Transform item in objList[i].transform)
                 {
-                    if (item.name.Contains(vectorData.rotation_uuid))
+                    if (item.name.Contains(uuid))
                     {
                         positionObjDropdown.value = i;
                     }

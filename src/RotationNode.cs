@@ -143,13 +143,12 @@ public class RotationNode : MonoBehaviour
                 newRotationObj.transform.localRotation = rotationObj
                     .transform.localRotation;
 
-                // Localrotation is a quaternion, so its x/y/z components are in the range -1..1
-                // and are not degrees; they are subtracted here from Euler angles typed in
-                // degrees.
+                // The target's Euler angles are subtracted from the angles typed in degrees, so the
+                // pivot ends at the typed rotation.
                 Vector3 v = new Vector3(
-                    rotationV3.x - rotationObj.transform.localRotation.x,
-                    rotationV3.y - rotationObj.transform.localRotation.y,
-                    rotationV3.z - rotationObj.transform.localRotation.z
+                    rotationV3.x - rotationObj.transform.localEulerAngles.x,
+                    rotationV3.y - rotationObj.transform.localEulerAngles.y,
+                    rotationV3.z - rotationObj.transform.localEulerAngles.z
                 );
                 Debug.Log("Vector3 ="+v);
                 // LocalAxisAdd rotates by v relative to the current local rotation rather than to
@@ -179,6 +178,7 @@ public class RotationNode : MonoBehaviour
                 }
                 else if (var == 1)
                 {
+                    Init();
                     rotationObjDropdown.gameObject.SetActive(true);
                     vectorData.rotation_Type = "2";
                     // When no target has been saved yet, the first object is selected so the pivot
@@ -285,8 +285,8 @@ public class RotationNode : MonoBehaviour
         {
             strList.Clear();
         }
-        // Init must run before Open, because Open looks up the saved uuid in objList to restore
-        // the selected target.
+        // Runs when type 2 is chosen, also from Open restoring a saved type 2, before Open looks up
+        // the saved uuid in objList to restore the selected target.
         foreach (KeyValuePair<string, List<GameObject>> kv in TopFrameUI.Instance.typeDic)
         {
             // The first two entries of each list in typeDic are skipped and never offered as

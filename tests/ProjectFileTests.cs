@@ -126,9 +126,15 @@ public class ProjectFileTests
         GameObject ui = TestScene.Obj("exportUI", typeof(DG.Tweening.DOTweenAnimation));
         TestScene.Obj("exportUI/cancel", typeof(Button));
         export_vr ev = ui.AddComponent<export_vr>();
-        PlayerLoop.Step();
+        var anim = ui.GetComponent<DG.Tweening.DOTweenAnimation>();
+        anim.endValueV3 = new Vector3(100, 0, 0);
+        anim.duration = 0.1f;
+        for (int i = 0; i < 10; i++) PlayerLoop.Step();
+        Assert.Equal(100, ui.transform.position.x, 3);
 
         ev.run(dest);
+        for (int i = 0; i < 10; i++) PlayerLoop.Step();
+        Assert.Equal(0, ui.transform.position.x, 3);
         Assert.True(File.Exists(dest + "/rplayer.exe"));
         Assert.False(File.Exists(dest + "/rplayer.exe.meta"));
         Assert.Equal(new[] { "AR名片模板.xml", "1", "2", "3", "0", "0", "0" }, File.ReadAllLines(dest + "/rplayer_Data/Vive.txt"));

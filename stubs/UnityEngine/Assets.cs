@@ -113,7 +113,6 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         AssetBundle bundle;
-        public string url { get; }
         public byte[] bytes { get; } = new byte[0];
         public string text { get; } = "";
         public string error { get; }
@@ -124,7 +123,6 @@ namespace UnityEngine
         // Only file:// URLs: the file is read at once.
         public WWW(string url)
         {
-            this.url = url;
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
             if (File.Exists(path))
             {
@@ -133,7 +131,7 @@ namespace UnityEngine
             }
             else error = "Couldn't open file " + path;
         }
-        public AssetBundle assetBundle => error != null ? null : bundle ?? (bundle = AssetBundle.FromText(text, Path.GetFileName(url)));
+        public AssetBundle assetBundle => error != null ? null : bundle ?? (bundle = AssetBundle.FromText(text, "bundle"));
         public void Dispose() { }
     }
 

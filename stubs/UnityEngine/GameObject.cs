@@ -30,6 +30,7 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => !isAsset && activeSelfFlag && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
+        bool ActiveInTree() => activeSelfFlag && (transform.parentT == null || transform.parentT.gameObject.ActiveInTree());
 
         public void SetActive(bool value)
         {
@@ -107,10 +108,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            Tree(transform).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+            Tree(transform).Where(g => includeInactive || g.ActiveInTree()).SelectMany(g => g.components.OfType<T>()).ToArray();
 
         public static GameObject Find(string name)
         {

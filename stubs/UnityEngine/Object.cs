@@ -33,10 +33,8 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Clone(original, null, true);
         public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, true);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays);
 
         internal virtual Object CloneAsset() { var o = (Object)MemberwiseClone(); o.SetNewId(); o.name = name + "(Clone)"; return o; }
         void SetNewId() => typeof(Object).GetField("id", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this, ++nextId);
@@ -59,7 +57,7 @@ namespace UnityEngine
                 {
                     if (ty == typeof(MonoBehaviour)) continue;
                     foreach (var f in ty.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        f.SetValue(pair.Value, CopyValue(f.GetValue(sc), map));
+                        if (!PlainClass(f.FieldType)) f.SetValue(pair.Value, CopyValue(f.GetValue(sc), map));
                 }
                 if (sc is Behaviour b) ((Behaviour)pair.Value).isEnabled = b.isEnabled;
             }
@@ -80,6 +78,9 @@ namespace UnityEngine
             foreach (var ch in st.children) { var cg = CopyTree(ch, map); cg.transform.parentT = t; t.children.Add(cg.transform); }
             return g;
         }
+
+        // Unity does not serialize fields of plain classes without [Serializable]: the copy keeps its own initial value.
+        static bool PlainClass(Type t) => t.IsClass && !t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(UnityEventBase).IsAssignableFrom(t);
 
         static object CopyValue(object v, Dictionary<Object, Object> map)
         {
@@ -124,7 +125,6 @@ namespace UnityEngine
         public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         internal override void DestroyNow()
