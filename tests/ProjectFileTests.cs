@@ -81,13 +81,6 @@ public class ProjectFileTests
         Assert.Equal(new[] { p + "Texture/imageplane_prefab.unity3d" }, xml_to_scene.dirss);
     }
 
-    // UnZipClass is internal to the scripts' assembly.
-    static void Unzip(string method, string zip, string to)
-    {
-        System.Type t = typeof(Jieya).Assembly.GetType("UnZipClass");
-        t.GetMethod(method).Invoke(System.Activator.CreateInstance(t), new object[] { zip, to });
-    }
-
     [Fact]
     public void UnZipClass_ExtractsNestedGb2312Entries_SkipsRootedParentAndDsStore()
     {
@@ -103,13 +96,13 @@ public class ProjectFileTests
         Encoding l1 = Encoding.GetEncoding(28591);
         File.WriteAllBytes(zip, l1.GetBytes(l1.GetString(File.ReadAllBytes(zip)).Replace("Xrooted", "/rooted")));
 
-        Unzip("UnZipDirectory", zip, dir + "/out/");
+        new UnZipClass().UnZipDirectory(zip, dir + "/out/");
         Assert.Equal(new[] { "根/a.txt", "根/子/文件.txt" },
             Directory.GetFiles(dir + "/out", "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 5).Replace("\\", "/")).OrderBy(f => f));
         Assert.False(File.Exists(dir + "/up.txt"));
 
         Directory.CreateDirectory(dir + "/flat");
-        Unzip("UnZipFile", zip, dir + "/flat/");
+        new UnZipClass().UnZipFile(zip, dir + "/flat/");
         Assert.Equal(new byte[] { 1, 2 }, File.ReadAllBytes(dir + "/flat/文件.txt"));
     }
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -38,7 +39,11 @@ public class StartupTests
         TestScene.StepUntil(() => canvas.Find("LoginUI") != null);
         GameObject login = canvas.Find("LoginUI").gameObject;
         Assert.True(login.activeSelf);
-        TestScene.StepUntil(() => loader.isBo);
+        LoginUI ui = login.GetComponent<LoginUI>();
+        float data = 0, progress = 0;
+        TestScene.StepUntil(() => { data = Math.Max(data, ui.data); progress = Math.Max(progress, ui.progress); return loader.isBo; });
+        Assert.InRange(data, 0.5f, 0.99f);   // fed while the bundles and tables load
+        Assert.InRange(progress, 0.5f, 0.99f);
 
         Assert.False(login.activeSelf);
         Assert.NotNull(login.GetComponent<LoginUI>());

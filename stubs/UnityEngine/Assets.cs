@@ -116,11 +116,13 @@ namespace UnityEngine
         public byte[] bytes { get; } = new byte[0];
         public string text { get; } = "";
         public string error { get; }
-        public bool isDone => true;
-        public float progress => 1;
-        public override bool keepWaiting => false;
+        // The content is there at once; isDone and progress follow a load that takes four frames.
+        readonly int startFrame = Time.frameCount;
+        public float progress => error != null ? 1 : Math.Min(1f, (Time.frameCount - startFrame) / 4f);
+        public bool isDone => progress >= 1;
+        public override bool keepWaiting => !isDone;
 
-        // Only file:// URLs: the file is read at once.
+        // Only file:// URLs.
         public WWW(string url)
         {
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
