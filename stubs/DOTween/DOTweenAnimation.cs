@@ -1,4 +1,4 @@
-// Stands in for DOTween Pro's DOTweenAnimation: an Inspector-set tween of its own transform, built on Start, playable forward and backward.
+// Stands in for DOTween Pro's DOTweenAnimation: an Inspector-set tween of its own transform, built on Start, played back by DOPlayBackwards.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -31,7 +31,6 @@ namespace DG.Tweening
             if (!autoPlay) tween.Pause();
         }
 
-        public void DOPlayForward() => tween?.PlayForward();
         public void DOPlayBackwards() => tween?.PlayBackwards();
     }
 }

@@ -13,7 +13,7 @@ namespace DG.Tweening
         Flash, InFlash, OutFlash, InOutFlash, INTERNAL_Zero, INTERNAL_Custom
     }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -139,7 +139,6 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static void PlayForward(this Tween t) { t.backwards = false; t.playing = true; }
         public static void PlayBackwards(this Tween t) { t.backwards = true; t.playing = true; }
         public static void Pause(this Tween t) => t.playing = false;
     }
@@ -164,7 +163,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, e => target.localScale = Vector3.LerpUnclamped(from, endValue, e));
         }
 
-        /// <summary>Fast turns the shortest way to the euler angles; the *AxisAdd modes add the euler rotation around the local or world axes.</summary>
+        /// <summary>Fast turns the shortest way to the euler angles; LocalAxisAdd adds the euler rotation around the local axes.</summary>
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             var from = target.rotation;
@@ -176,7 +175,6 @@ namespace DG.Tweening
                 switch (mode)
                 {
                     case RotateMode.LocalAxisAdd: target.rotation = from * Quaternion.Euler(endValue * e); break;
-                    case RotateMode.WorldAxisAdd: target.rotation = Quaternion.Euler(endValue * e) * from; break;
                     default: target.rotation = Quaternion.Euler(fromEuler + change * e); break;
                 }
             });

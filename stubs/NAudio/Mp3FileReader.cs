@@ -7,7 +7,6 @@ namespace NAudio.Wave
 {
     public class Mp3FileReader : Mp3FileReaderBase
     {
-        public Mp3FileReader(string mp3FileName) : base(mp3FileName, CreateDecompressor) { }
         public Mp3FileReader(Stream inputStream) : base(inputStream, CreateDecompressor) { }
 
         public static IMp3FrameDecompressor CreateDecompressor(WaveFormat mp3Format) => new NLayerFrameDecompressor(mp3Format);

@@ -4,11 +4,7 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         static EventSystem s_Current;
-        public static EventSystem current
-        {
-            get => s_Current;
-            set => s_Current = value;
-        }
+        public static EventSystem current => s_Current;
 
         static EventSystem() { PlayerLoop.onReset += () => s_Current = null; }
 

@@ -6,7 +6,7 @@ namespace UnityEngine.EventSystems
         protected virtual void OnEnable() { }
         protected virtual void Start() { }
         protected virtual void OnDisable() { }
-        // Unity sends this when the RectTransform's size changes; the host sends it with SendMessage("OnRectTransformDimensionsChange").
+        // Unity sends this when the RectTransform's size changes.
         protected virtual void OnRectTransformDimensionsChange() { }
     }
 }

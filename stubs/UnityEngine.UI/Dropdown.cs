@@ -10,22 +10,17 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
 
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+        public DropdownEvent onValueChanged { get; } = new DropdownEvent();
 
         List<OptionData> m_Options = new List<OptionData>();
         Text m_CaptionText;
         int m_Value;
 
-        public List<OptionData> options
-        {
-            get => m_Options;
-            set { m_Options = value; RefreshShownValue(); }
-        }
+        public List<OptionData> options => m_Options;
 
         /// <summary>The Text showing the selected option; when none is assigned, a child "Label" with a Text is used (made if missing).</summary>
         public Text captionText
@@ -45,7 +40,6 @@ namespace UnityEngine.UI
                 }
                 return m_CaptionText;
             }
-            set { m_CaptionText = value; RefreshShownValue(); }
         }
 
         // Setting a new value (clamped to the options) refreshes the caption and raises onValueChanged.
@@ -64,12 +58,6 @@ namespace UnityEngine.UI
         string ShownText() => m_Options.Count > 0 ? m_Options[Mathf.Clamp(m_Value, 0, m_Options.Count - 1)].text ?? "" : "";
 
         public void RefreshShownValue() => captionText.text = ShownText();
-
-        public void AddOptions(List<OptionData> options)
-        {
-            m_Options.AddRange(options);
-            RefreshShownValue();
-        }
 
         public void AddOptions(List<string> options)
         {

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.UI's graphics (Graphic, MaskableGraphic, Image, RawImage, Text): the state callers set and read; nothing is drawn.
+// Stands in for UnityEngine.UI's graphics (Graphic, Image, RawImage, Text): the state callers set and read; nothing is drawn.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -12,16 +12,14 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => transform as RectTransform;
     }
 
-    public abstract class MaskableGraphic : Graphic { }
+    public class Image : Graphic { }
 
-    public class Image : MaskableGraphic { }
-
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture;
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string m_Text = "";
         public virtual string text

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class RectOffset
     {
-        public int left, right, top, bottom;
+        public int top, bottom;
     }
 }
 
@@ -14,7 +14,7 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : UIBehaviour
     {
-        public RectOffset padding { get; set; } = new RectOffset();
+        public RectOffset padding { get; } = new RectOffset();
     }
 
     public class VerticalLayoutGroup : LayoutGroup { }

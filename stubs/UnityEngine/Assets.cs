@@ -18,8 +18,7 @@ namespace UnityEngine
     }
     public class RenderTexture : Texture
     {
-        public int depth;
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        public RenderTexture(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class Shader : Object
@@ -30,11 +29,10 @@ namespace UnityEngine
     public class Material : Object
     {
         Dictionary<string, float> floats = new Dictionary<string, float>();
-        public Shader shader;
         public Color color = Color.white;
         public Texture mainTexture;
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; floats = new Dictionary<string, float>(source.floats); name = source.name; }
+        public Material(Shader shader) { }
+        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; floats = new Dictionary<string, float>(source.floats); name = source.name; }
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
         public bool SetPass(int pass) => true;
@@ -45,15 +43,12 @@ namespace UnityEngine
     {
         public Vector3[] vertices = new Vector3[0];
         public int[] triangles = new int[0];
-        public int vertexCount => vertices.Length;
     }
 
     public class Renderer : Component
     {
         Material[] shared = new Material[0];
         bool instanced;
-        public bool enabled = true;
-        public Material sharedMaterial { get => shared.FirstOrDefault(); set => shared = new[] { value }; }
         // The first get of material(s) gives this renderer its own copies, as in Unity.
         public Material material { get => materials.FirstOrDefault(); set { shared = new[] { value }; instanced = true; } }
         public Material[] materials
@@ -65,7 +60,6 @@ namespace UnityEngine
                 instanced = true;
                 return (Material[])shared.Clone();
             }
-            set { shared = (Material[])value.Clone(); instanced = true; }
         }
     }
     public class MeshRenderer : Renderer { }
@@ -99,10 +93,8 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         Dictionary<string, Object> assets;
-        public static AssetBundle LoadFromFile(string path) => File.Exists(path) ? new AssetBundle { assets = Placeholder.Parse(File.ReadAllText(path)), name = Path.GetFileName(path) } : null;
         internal static AssetBundle FromText(string text, string name) => new AssetBundle { assets = Placeholder.Parse(text), name = name };
         public Object LoadAsset(string name) => assets != null && assets.TryGetValue(name, out var o) ? o : null;
-        public T LoadAsset<T>(string name) where T : Object => LoadAsset(name) as T;
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects && assets != null) foreach (var o in assets.Values) DestroyImmediate(o);
@@ -113,7 +105,6 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         AssetBundle bundle;
-        public byte[] bytes { get; } = new byte[0];
         public string text { get; } = "";
         public string error { get; }
         // The content is there at once; isDone and progress follow a load that takes four frames.
@@ -128,8 +119,7 @@ namespace UnityEngine
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
             if (File.Exists(path))
             {
-                bytes = File.ReadAllBytes(path);
-                text = new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF');
+                text = new UTF8Encoding(false).GetString(File.ReadAllBytes(path)).TrimStart('\uFEFF');
             }
             else error = "Couldn't open file " + path;
         }
@@ -154,7 +144,7 @@ namespace UnityEngine
                 var comps = raw.Substring(colon + 1).Split(',').Select(s => s.Trim()).Where(s => s != "").Select(Resolve).Where(t => t != null).ToList();
                 if (comps.Count == 1 && !typeof(Component).IsAssignableFrom(comps[0]))
                 {
-                    var asset = comps[0] == typeof(Texture2D) ? new Texture2D(2, 2) : comps[0] == typeof(RenderTexture) ? new RenderTexture(256, 256, 24) : (Object)Activator.CreateInstance(comps[0], true);
+                    var asset = comps[0] == typeof(Texture2D) ? new Texture2D(2, 2) : comps[0] == typeof(RenderTexture) ? new RenderTexture(256, 256) : (Object)Activator.CreateInstance(comps[0], true);
                     asset.name = path;
                     assets[path] = asset;
                     continue;

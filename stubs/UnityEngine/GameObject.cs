@@ -77,8 +77,6 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> SceneObjects(bool includeInactive) =>
             PlayerLoop.roots.ToList().SelectMany(Tree).Where(g => includeInactive || g.activeInHierarchy);
 
-        // Calls the named method on every behaviour of this object (e.g. "OnRectTransformDimensionsChange").
-        public void SendMessage(string methodName) { foreach (var mb in components.OfType<MonoBehaviour>().ToList()) PlayerLoop.Send(mb, methodName); }
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
@@ -97,8 +95,7 @@ namespace UnityEngine
                 return rt;
             }
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var comp = (Component)Activator.CreateInstance(type, true);
             comp.go = this;
             components.Add(comp);
@@ -108,7 +105,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             Tree(transform).Where(g => includeInactive || g.ActiveInTree()).SelectMany(g => g.components.OfType<T>()).ToArray();
 

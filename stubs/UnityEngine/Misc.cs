@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -34,12 +34,12 @@ namespace UnityEngine
 
     public struct Resolution
     {
-        public int width, height, refreshRate;
+        public int width, height;
     }
 
     public static class Screen
     {
-        static readonly Resolution defaultResolution = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+        static readonly Resolution defaultResolution = new Resolution { width = 1920, height = 1080 };
         public static Resolution currentResolution { get; set; } = defaultResolution;
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
@@ -61,21 +61,20 @@ namespace UnityEngine
     // GL immediate-mode calls; the host reads back what the last Begin/End drew.
     public static class GL
     {
-        public const int LINES = 1, TRIANGLES = 4, QUADS = 7;
+        public const int QUADS = 7;
         public static readonly List<Vector3> vertices = new List<Vector3>();
         static readonly List<Vector3> current = new List<Vector3>();
         public static Color color { get; private set; } = UnityEngine.Color.white;
         public static int mode { get; private set; } = -1;
         public static int matrixDepth { get; private set; }
-        public static bool ortho { get; private set; }
 
         public static void PushMatrix() => matrixDepth++;
-        public static void PopMatrix() { matrixDepth--; ortho = false; }
-        public static void LoadOrtho() => ortho = true;
+        public static void PopMatrix() => matrixDepth--;
+        public static void LoadOrtho() { }
         public static void Color(Color c) => color = c;
         public static void Begin(int mode) { GL.mode = mode; current.Clear(); }
         public static void Vertex3(float x, float y, float z) => current.Add(new Vector3(x, y, z));
         public static void End() { vertices.Clear(); vertices.AddRange(current); }
-        internal static void Clear() { vertices.Clear(); current.Clear(); color = UnityEngine.Color.white; mode = -1; matrixDepth = 0; ortho = false; }
+        internal static void Clear() { vertices.Clear(); current.Clear(); color = UnityEngine.Color.white; mode = -1; matrixDepth = 0; }
     }
 }

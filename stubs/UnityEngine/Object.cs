@@ -29,17 +29,13 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
         internal virtual void DestroyNow() { destroyed = true; }
 
-        public static T FindObjectOfType<T>() where T : Object => GameObject.SceneObjects(false).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-
-        public static Object Instantiate(Object original) => Clone(original, null, true);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, true);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
+        public static Object Instantiate(Object original) => Clone(original);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original);
 
         internal virtual Object CloneAsset() { var o = (Object)MemberwiseClone(); o.SetNewId(); o.name = name + "(Clone)"; return o; }
         void SetNewId() => typeof(Object).GetField("id", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this, ++nextId);
 
-        static Object Clone(Object original, Transform parent, bool worldStays)
+        static Object Clone(Object original)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -48,8 +44,8 @@ namespace UnityEngine
             GameObject copy = CopyTree(src.transform, map);
             copy.name = src.name + "(Clone)";
             Transform t = copy.transform, st = src.transform;
-            if (parent == null || worldStays) { t.lp = st.position; t.lr = st.rotation; }
-            if (parent != null) t.SetParentRaw(parent, worldStays); else PlayerLoop.roots.Add(t);
+            t.lp = st.position; t.lr = st.rotation;
+            PlayerLoop.roots.Add(t);
             foreach (var pair in map)
             {
                 if (!(pair.Key is Component sc)) continue;
@@ -104,17 +100,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
-    public class UnityException : Exception
-    {
-        public UnityException() { }
-        public UnityException(string message) : base(message) { }
-        public UnityException(string message, Exception inner) : base(message, inner) { }
-    }
+    public class UnityException : Exception { }
 
     public class Component : Object
     {
@@ -122,10 +112,7 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         internal override void DestroyNow()
         {
@@ -174,7 +161,6 @@ namespace UnityEngine
             c.Advance();
             return c;
         }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.Finish(); }
         public void StopAllCoroutines() { foreach (var c in PlayerLoop.coroutines.Where(c => c.owner == this).ToList()) c.Finish(); }
     }
 }
