@@ -30,12 +30,10 @@ public class all_project : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the project at btn_pathorname; isNew first writes it as an empty project.
+    /// Opens the project at btn_pathorname (Jieya opens an existing one: isNew false).
     /// </summary>
     public void OpenXml(bool isNew)
     {
-        if (isNew)
-            File.WriteAllText(btn_pathorname, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<project />\n");
         xml = new XmlDocument();
         xml.Load(btn_pathorname);
 
