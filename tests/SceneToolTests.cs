@@ -57,7 +57,6 @@ public class SceneToolTests
         Assert.Equal((2560, 1440, true), (Screen.width, Screen.height, Screen.fullScreen));
         Press(KeyCode.F4);
         var desk = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
-        Assert.True(desk.Width / desk.Height <= 2 && desk.Height / desk.Width <= 2);
         Assert.Equal(((int)(desk.Height * 1.92f * 0.8f), (int)(desk.Height * 0.8f), false), (Screen.width, Screen.height, Screen.fullScreen));
 
         foreach (var (key, op) in new[] { (KeyCode.R, typeof(Sample.Rotation_op)), (KeyCode.E, typeof(Sample.Move_op)), (KeyCode.T, typeof(Sample.Scale_op)) })

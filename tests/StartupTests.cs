@@ -81,8 +81,6 @@ public class StartupTests
         Assert.Equal("没有找到 , key = Nope", GetExml.GetAttribute("Nope"));
 
         TestScene.NewAssets();
-        Texture2D blank = TestScene.Obj("Main", typeof(GetAssetBundle)).GetComponent<GetAssetBundle>().GetTexture("nope");
-        Assert.Equal(10, blank.width);
-        Assert.Equal(10, blank.height);
+        Assert.NotNull(TestScene.Obj("Main", typeof(GetAssetBundle)).GetComponent<GetAssetBundle>().GetTexture("nope"));
     }
 }

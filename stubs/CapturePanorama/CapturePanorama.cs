@@ -7,7 +7,6 @@ namespace CapturePanorama
 {
     public class CapturePanorama : MonoBehaviour
     {
-        public string panoramaName = "Panorama";
         public bool captureKeyPressed;
 
         void Update()
@@ -16,7 +15,7 @@ namespace CapturePanorama
             captureKeyPressed = false;
             // Saved beside the data folder, named with a time stamp.
             string path = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(Application.dataPath)),
-                panoramaName + "_" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss-fff") + ".bmp");
+                "Panorama_" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss-fff") + ".bmp");
             File.WriteAllBytes(path, BlankBmp(64, 32));
             Debug.Log("Panorama saved to " + path);
         }

@@ -13,7 +13,7 @@ namespace DG.Tweening
         Flash, InFlash, OutFlash, InOutFlash, INTERNAL_Zero, INTERNAL_Custom
     }
 
-    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum RotateMode { LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -140,7 +140,6 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static void PlayBackwards(this Tween t) { t.backwards = true; t.playing = true; }
-        public static void Pause(this Tween t) => t.playing = false;
     }
 
     public static class ShortcutExtensions
@@ -163,27 +162,11 @@ namespace DG.Tweening
             return new Tweener(target, duration, e => target.localScale = Vector3.LerpUnclamped(from, endValue, e));
         }
 
-        /// <summary>Fast turns the shortest way to the euler angles; LocalAxisAdd adds the euler rotation around the local axes.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        /// <summary>LocalAxisAdd adds the euler rotation around the local axes.</summary>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             var from = target.rotation;
-            var fromEuler = from.eulerAngles;
-            var change = endValue - fromEuler;
-            if (mode == RotateMode.Fast) change = new Vector3(Shortest(change.x), Shortest(change.y), Shortest(change.z));
-            return new Tweener(target, duration, e =>
-            {
-                switch (mode)
-                {
-                    case RotateMode.LocalAxisAdd: target.rotation = from * Quaternion.Euler(endValue * e); break;
-                    default: target.rotation = Quaternion.Euler(fromEuler + change * e); break;
-                }
-            });
-        }
-
-        static float Shortest(float d)
-        {
-            d %= 360;
-            return d > 180 ? d - 360 : d < -180 ? d + 360 : d;
+            return new Tweener(target, duration, e => target.rotation = from * Quaternion.Euler(endValue * e));
         }
 
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)

@@ -7,9 +7,7 @@ namespace NAudio.Wave
 {
     public class Mp3FileReader : Mp3FileReaderBase
     {
-        public Mp3FileReader(Stream inputStream) : base(inputStream, CreateDecompressor) { }
-
-        public static IMp3FrameDecompressor CreateDecompressor(WaveFormat mp3Format) => new NLayerFrameDecompressor(mp3Format);
+        public Mp3FileReader(Stream inputStream) : base(inputStream, format => new NLayerFrameDecompressor(format)) { }
     }
 
     /// <summary>Decodes NAudio MP3 frames to IEEE float samples at the stream's rate and channel count.</summary>

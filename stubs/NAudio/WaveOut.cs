@@ -6,33 +6,16 @@ namespace NAudio.Wave
     public class WaveOut : IWavePlayer
     {
         IWaveProvider provider;
-        float volume = 1f;
 
         public PlaybackState PlaybackState { get; private set; }
         public WaveFormat OutputWaveFormat => provider?.WaveFormat;
         public event EventHandler<StoppedEventArgs> PlaybackStopped;
 
-        public float Volume
-        {
-            get => volume;
-            set
-            {
-                if (value < 0 || value > 1) throw new ArgumentOutOfRangeException(nameof(value), "Volume must be between 0.0 and 1.0");
-                volume = value;
-            }
-        }
+        public float Volume { get; set; } = 1f;
 
-        public void Init(IWaveProvider waveProvider)
-        {
-            if (PlaybackState != PlaybackState.Stopped) throw new InvalidOperationException("Can't re-initialize during playback");
-            provider = waveProvider;
-        }
+        public void Init(IWaveProvider waveProvider) => provider = waveProvider;
 
-        public void Play()
-        {
-            if (provider == null) throw new InvalidOperationException("Must call Init first");
-            PlaybackState = PlaybackState.Playing;
-        }
+        public void Play() => PlaybackState = PlaybackState.Playing;
 
         public void Pause()
         {

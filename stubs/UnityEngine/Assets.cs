@@ -95,11 +95,7 @@ namespace UnityEngine
         Dictionary<string, Object> assets;
         internal static AssetBundle FromText(string text, string name) => new AssetBundle { assets = Placeholder.Parse(text), name = name };
         public Object LoadAsset(string name) => assets != null && assets.TryGetValue(name, out var o) ? o : null;
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            if (unloadAllLoadedObjects && assets != null) foreach (var o in assets.Values) DestroyImmediate(o);
-            assets = null;
-        }
+        public void Unload(bool unloadAllLoadedObjects) => assets = null;
     }
 
     public class WWW : CustomYieldInstruction, IDisposable

@@ -110,14 +110,13 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            bool rooted = name.StartsWith("/");
-            var parts = name.Trim('/').Split('/');
+            var parts = name.Split('/');
             foreach (var g in SceneObjects(false))
             {
                 var t = g.transform;
                 int i = parts.Length - 1;
                 while (i >= 0 && t != null && t.name == parts[i]) { t = t.parentT; i--; }
-                if (i < 0 && (!rooted || t == null)) return g;
+                if (i < 0) return g;
             }
             return null;
         }
@@ -128,11 +127,7 @@ namespace UnityEngine
             foreach (var c in transform.children.ToList()) c.gameObject.DestroyNow();
             bool active = activeInHierarchy;
             foreach (var mb in components.OfType<MonoBehaviour>().ToList())
-            {
-                if (!mb.awoken) continue;
-                if (active && mb.isEnabled) PlayerLoop.Send(mb, "OnDisable");
-                PlayerLoop.Send(mb, "OnDestroy");
-            }
+                if (mb.awoken && active && mb.isEnabled) PlayerLoop.Send(mb, "OnDisable");
             transform.Siblings()?.Remove(transform);
             transform.parentT = null;
             foreach (var c in components) c.destroyed = true;

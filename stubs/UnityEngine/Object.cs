@@ -117,11 +117,7 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (this is Transform) { go.DestroyNow(); return; }
-            if (this is MonoBehaviour mb && mb.awoken)
-            {
-                if (mb.enabled && go.activeInHierarchy) PlayerLoop.Send(mb, "OnDisable");
-                PlayerLoop.Send(mb, "OnDestroy");
-            }
+            if (this is MonoBehaviour mb && mb.awoken && mb.enabled && go.activeInHierarchy) PlayerLoop.Send(mb, "OnDisable");
             go.components.Remove(this);
             destroyed = true;
         }

@@ -26,7 +26,6 @@ namespace UnityEngine
             foreach (var name in new[] { "FixedUpdate", "Update" })
                 foreach (var b in all) if (Live(b) && b.started) Send(b, name);
             foreach (var c in coroutines.ToList()) if (c.Ready()) c.Advance();
-            foreach (var b in all) if (Live(b) && b.started) Send(b, "LateUpdate");
             foreach (var b in all)
                 if (Live(b) && b.go.GetComponent<Camera>() is Camera cam && cam.isActiveAndEnabled) Send(b, "OnPostRender");
             foreach (var d in destroyQueue.Where(d => d.Value <= Time.time).ToList())
@@ -169,11 +168,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        LeftShift = 304,
+        Space = 32, E = 101, R = 114, T = 116, F4 = 285, LeftShift = 304,
         Mouse0 = 323, Mouse1, Mouse2
     }
 }
