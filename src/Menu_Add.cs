@@ -38,6 +38,11 @@ public class Menu_Add : MonoBehaviour
     public void Open(G_Component component,GameObject _gameObj)
     {
         gameObject.SetActive(true);
+        // The panel destroys itself once the pointer has been away from it; a later open builds it again.
+        if (gameObj == null)
+        {
+            GetData(addDataList);
+        }
         PosObj = TopFrameUI.Instance.parentGO;
         // The threshold X sits one and a half menu widths inside the right edge of the parent
         // frame, and the threshold Y one menu height above its bottom edge. An object at or left
@@ -47,6 +52,7 @@ public class Menu_Add : MonoBehaviour
         if (_gameObj.transform.position.x <= PosMax.x)
         {
             gameObj.transform.position = new Vector3(_gameObj.transform.position.x + transform.GetComponent<RectTransform>().rect.size.x, _gameObj.transform.position.y);
+            gameObj.GetComponent<HandlerUpdate>().is_direction = false;
         }
         else if (_gameObj.transform.position.x >PosMax.x)
         {
@@ -75,8 +81,8 @@ public class Menu_Add : MonoBehaviour
 
     public void GetAnimatorData()
     {
-        // Rebuilds the animator button's sub-list from the Animator parameters, each with value 0.
-        // Without an Animator the list stays empty.
+        // Rebuilds the animator button's sub-list from the Animator parameters, each with value 0 and
+        // the animator entry's own sides. Without an Animator the list stays empty.
         if (animatorButObj != null)
         {
             animatorButObj.GetComponent<ActionEvent>().addData.Clear();
@@ -88,6 +94,8 @@ public class Menu_Add : MonoBehaviour
                     AddData addData = new AddData();
                     addData.name = item.name;
                     addData.value = 0;
+                    addData.Left = animatorButObj.GetComponent<ValueEvent>().Left;
+                    addData.Right = animatorButObj.GetComponent<ValueEvent>().Right;
                     nAddData.Add(addData);
                 }
                 animatorButObj.GetComponent<ActionEvent>().component = component;
@@ -251,7 +259,8 @@ public class Menu_Add : MonoBehaviour
         
         string[] str = new string[0];
         // The object's tag picks a setting whose value is a '/'-separated list of action names. An
-        // untagged object with no matching name leaves the list empty, so no button is shown.
+        // untagged object with no matching name leaves the list empty, so no button is shown. Buttons
+        // of an earlier open that are not listed are hidden.
         switch (component.animatorObj.tag.ToString())
         {
             case "Obj":
@@ -292,6 +301,7 @@ public class Menu_Add : MonoBehaviour
         
         foreach (var item in _go.GetComponent<HandlerUpdate>().objList)
         {
+            item.SetActive(false);
             foreach (var item1 in str)
             {
                 // This is a substring test, so a button is also shown when its name appears inside

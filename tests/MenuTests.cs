@@ -106,6 +106,7 @@ public class MenuTests
     static void Click(HandlerUpdate h, string name) => h.objList.First(o => o.name == name).GetComponent<Button>().onClick.Invoke();
     static string[] Shown(HandlerUpdate h) => h.objList.Where(o => o.activeSelf).Select(o => o.name).ToArray();
     HandlerUpdate SubMenu() => menuAdd.transform.Find("Menu(Clone)").GetComponent<HandlerUpdate>();
+    float SubMenuOffset(string entry) => SubMenu().transform.position.x - menuAdd.handheld.objList.First(o => o.name == entry).transform.position.x;
     static InputField Field(Component p, string path) => p.transform.Find(path).GetComponent<InputField>();
     static Dropdown Drop(Component p, string path) => p.transform.Find(path).GetComponent<Dropdown>();
     static Transform NodeParent => GameObject.Find("NodeParentObj").transform;
@@ -157,6 +158,28 @@ public class MenuTests
         Assert.Same(Assert.Single(comp.leftNodeList).data, d);
         Assert.Equal(("播放", 8, NodeType.Left), (d.nodeName, d.nodeValue, d.type));
         Assert.NotNull(d.id);
+
+        // Later opens show exactly the new object's row, also after the panel closed itself, with sub-menus on the panel's side.
+        cube.tag = "Light";
+        OpenMenu();
+        Assert.Equal(new[] { "旋转", "显示", "隐藏" }, Shown(menuAdd.handheld));
+        for (int i = 0; i < 60; i++) PlayerLoop.Step();
+        Assert.True(menuAdd.handheld == null);
+        cube.tag = "Obj";
+        Input.mousePosition = new Vector3(900, 500, 0);
+        OpenMenu();
+        Assert.Equal(new[] { "位置", "旋转", "缩放", "动画", "显示", "隐藏" }, Shown(menuAdd.handheld));
+        Click(menuAdd.handheld, "动画");
+        Assert.True(SubMenuOffset("动画") < 0);
+        Click(menuAdd.handheld, "显示");
+        cube.tag = "mp3";
+        Input.mousePosition = new Vector3(100, 500, 0);
+        OpenMenu();
+        Click(menuAdd.handheld, "媒体");
+        Assert.True(SubMenuOffset("媒体") > 0);
+        comp.animatorObj = new GameObject("StartButton");
+        OpenMenu();
+        Assert.Equal(new[] { "显示", "隐藏" }, Shown(menuAdd.handheld));
     }
 
     [Fact]
@@ -185,6 +208,8 @@ public class MenuTests
         OpenMenu();
         Click(menuAdd.handheld, "动画");
         Assert.Equal(new[] { "Run", "Jump" }, Shown(SubMenu()));
+        Click(SubMenu(), "Jump");
+        Assert.Equal(("Jump", 0), (Assert.Single(comp.data.leftNodeList).nodeName, comp.data.leftNodeList[0].nodeValue));
 
         all_project.btn_path = Path.GetDirectoryName(all_project.btn_path.TrimEnd('/')) + "/New/";
         menuAdd.SetWriteJson();
