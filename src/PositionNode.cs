@@ -155,13 +155,14 @@ public class PositionNode : MonoBehaviour
             obj2.transform.localPosition = obj1.transform.localPosition;
             if (positionObj != null)
             {
-                // DOMove targets a world-space position. Enum.Parse throws if the caption text is
-                // not an Ease member name.
-                obj2.transform.DOMove(rotationV3, time_Value).SetEase((Ease)(Enum.Parse(typeof(Ease), easeDropdown.captionText.text)));
+                // The copy moves in the preview parent's frame, where the copies stand at their
+                // objects' local positions. Enum.Parse throws if the caption text is not an Ease
+                // member name.
+                obj2.transform.DOLocalMove(rotationV3, time_Value).SetEase((Ease)(Enum.Parse(typeof(Ease), easeDropdown.captionText.text)));
             }
             else
             {
-                obj2.transform.DOMove(rotationV3, time_Value).SetEase((Ease)(Enum.Parse(typeof(Ease), easeDropdown.captionText.text)));
+                obj2.transform.DOLocalMove(rotationV3, time_Value).SetEase((Ease)(Enum.Parse(typeof(Ease), easeDropdown.captionText.text)));
             }
         });
 
@@ -169,10 +170,11 @@ public class PositionNode : MonoBehaviour
         {
             if (_var == 0)
             {
-                // Index 0 is typed coordinates, saved as type "1". The fields are cleared to 0 and
-                // made editable again.
+                // Index 0 is typed coordinates, saved as type "1". The fields and the vector are
+                // cleared to 0 and the fields made editable again.
                 positionObjDropdown.gameObject.SetActive(false);
                 positionObj = null;
+                rotationV3 = Vector3.zero;
                 vectorData.rotation_Type = "1";
 
                 positionXInputField.text = "0";
@@ -219,6 +221,8 @@ public class PositionNode : MonoBehaviour
                 vectorData.rotation_uuid = item.name.Replace("uuid:", string.Empty);
             }
         }
+        // The chosen object's position is what the preview goes to and what Close saves.
+        rotationV3 = positionObj.transform.position;
         positionXInputField.text = positionObj.transform.position.x.ToString();
         positionYInputField.text = positionObj.transform.position.y.ToString();
         positionZInputField.text = positionObj.transform.position.z.ToString();
@@ -362,8 +366,9 @@ public class PositionNode : MonoBehaviour
         {
             rotationV3 = Vector3.zero;
             time_Value = 0;
-            easeDropdown.value = 0;
+            // The new data comes first: the ease listener writes into vectorData.
             vectorData = new VectorData();
+            easeDropdown.value = 0;
             positionTypeDropdown.value = 0;
 
         }//否则赋值
@@ -372,16 +377,13 @@ public class PositionNode : MonoBehaviour
             vectorData = butObj.transform.Find("LeftButton").GetComponent<Node>().data.vectorData;
             // Kept here: the type-2 listener below selects object 0 and overwrites the uuid.
             string uuid = vectorData.rotation_uuid;
-            // The stored values are sent through their string form and parsed back to float.
-            // float.Parse throws if that text is not a number.
-            rotationV3 = new Vector3(float.Parse(vectorData.vector_x_Value.ToString()), float.Parse(vectorData.vector_y_Value.ToString()), float.Parse(vectorData.vector_z_Value.ToString()));
             time_Value = float.Parse(vectorData.time_Value.ToString());
 
             //遍历下拉菜单
             for (int i = 0; i < easeDropdown.options.Count; i++)
             {
                 //如果文本相等，设置为在该索引内
-                if (easeDropdown.options[i].text.Contains(vectorData.ease_Value))
+                if (easeDropdown.options[i].text == vectorData.ease_Value)
                 {
                     easeDropdown.value = i;
                 }
@@ -416,6 +418,10 @@ public class PositionNode : MonoBehaviour
                     }
                 }
             }
+            // Read after the type and target are restored, whose listeners set the vector.
+            // The stored values are sent through their string form and parsed back to float.
+            // float.Parse throws if that text is not a number.
+            rotationV3 = new Vector3(float.Parse(vectorData.vector_x_Value.ToString()), float.Parse(vectorData.vector_y_Value.ToString()), float.Parse(vectorData.vector_z_Value.ToString()));
         }
 
         positionXInputField.text = rotationV3.x.ToString();

@@ -391,8 +391,9 @@ public class RotationNode : MonoBehaviour
         {
             rotationV3 = Vector3.zero;
             time_Value = 0;
-            easeDropdown.value = 0;
+            // The new data comes first: the ease listener writes into vectorData.
             vectorData = new VectorData();
+            easeDropdown.value = 0;
             rotationTypeDropdown.value = 0;
 
         }
@@ -410,9 +411,7 @@ public class RotationNode : MonoBehaviour
                 float.Parse(vectorData.time_Value.ToString());
             for (var i = 0; i < easeDropdown.options.Count; i++)
             {
-                // Contains allows a partial match, and the last matching option wins; for example,
-                // a saved "InSine" also matches "InOutSine" if that option comes later.
-                if (easeDropdown.options[i].text.Contains(vectorData.ease_Value))
+                if (easeDropdown.options[i].text == vectorData.ease_Value)
                 {
                     easeDropdown.value = i;
                 }
@@ -431,12 +430,12 @@ public class RotationNode : MonoBehaviour
             {
                 rotationTypeDropdown.value = 0;
             }
-            for (var i = 0; i < objList.Count; i++)
+            for (var i = 0; i < objList.Count && type == 2; i++)
             {
                 foreach (Transform t in objList[i].transform)
                 {
-                    // The target is restored only when a uuid was saved; the break leaves only the
-                    // inner loop, so a later object that also matches can override the selection.
+                    // The target is restored only for type 2 with a saved uuid; the break leaves only
+                    // the inner loop, so a later object that also matches can override the selection.
                     if (vectorData.rotation_uuid!=null)
                     {
                         if (t.name.Contains(vectorData.rotation_uuid))

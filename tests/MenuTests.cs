@@ -41,7 +41,7 @@ public class MenuTests
         {
             Type t = s.EndsWith("Button") ? typeof(Button) : s.EndsWith("InputField") ? typeof(InputField) : s.EndsWith("Toggle") ? typeof(Toggle) : typeof(Dropdown);
             GameObject w = Child(p, s, t);
-            if (s == "EaseDropdown") w.GetComponent<Dropdown>().AddOptions(new List<string> { "Linear", "InQuad", "OutQuad" });
+            if (s == "EaseDropdown") w.GetComponent<Dropdown>().AddOptions(Enum.GetNames(typeof(DG.Tweening.Ease)).Skip(1).ToList());
             if (s.EndsWith("TypeDropdown")) w.GetComponent<Dropdown>().AddOptions(new List<string> { "坐标", "物体" });
         }
         Child(p, "RawImage", typeof(RawImage), typeof(TestCube));
@@ -111,6 +111,9 @@ public class MenuTests
     static Dropdown Drop(Component p, string path) => p.transform.Find(path).GetComponent<Dropdown>();
     static Transform NodeParent => GameObject.Find("NodeParentObj").transform;
     static VectorData Saved(GameObject nb) => nb.transform.Find("LeftButton").GetComponent<Node>().data.vectorData;
+
+    static void SetEase(Component p, string ease) => Drop(p, "EaseDropdown").value = Drop(p, "EaseDropdown").options.FindIndex(o => o.text == ease);
+    static string Ease(Component p) => Drop(p, "EaseDropdown").captionText.text;
 
     static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-3f, actual.ToString());
 
@@ -267,30 +270,39 @@ public class MenuTests
         PositionNode p = PositionNode.instance;
         Assert.Equal(2, NodeParent.childCount);
         Assert.Equal("1.50", Field(p, "InitialXInputField").text);
+        Assert.Equal("NodeCamera", p.transform.Find("RawImage").GetComponent<RawImage>().texture.name);
         Edit(p, "PositionText/PositionXInputField", "3");
         Edit(p, "PositionText/PositionYInputField", "abc");
         Edit(p, "PositionText/PositionZInputField", "4");
         Edit(p, "TimeInputField", "0.5");
-        Drop(p, "EaseDropdown").value = 2;
+        SetEase(p, "OutQuad");
         Assert.Equal("0", Field(p, "PositionText/PositionYInputField").text);
         Preview(p);
-        Near(new Vector3(3, 0, 4), NodeParent.GetChild(1).position);
+        Near(new Vector3(3, 0, 4), NodeParent.GetChild(1).localPosition);
 
         Drop(p, "PositionTypeDropdown").value = 1;
         Assert.Equal(new[] { "T1", "T2" }, Drop(p, "PositionObjDropdown").options.Select(o => o.text));
         Drop(p, "PositionObjDropdown").value = 1;
         Assert.Equal("8", Field(p, "PositionText/PositionXInputField").text);
         Assert.False(Field(p, "PositionText/PositionXInputField").interactable);
+        Preview(p);
+        Near(new Vector3(8, 9, 10), NodeParent.GetChild(1).localPosition);
         p.transform.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
         VectorData v = Saved(nb);
-        Assert.Equal((3.0, 0.5, "OutQuad", "2", "u2"), (v.vector_x_Value, v.time_Value, v.ease_Value, v.rotation_Type, v.rotation_uuid));
+        Assert.Equal((8.0, 0.5, "OutQuad", "2", "u2"), (v.vector_x_Value, v.time_Value, v.ease_Value, v.rotation_Type, v.rotation_uuid));
         Assert.True(mouse.isThis);
 
+        PlayerLoop.Step();
         p.Open(cube, nb);
-        Assert.Equal(("3", "0.5", "OutQuad", 1), (Field(p, "PositionText/PositionXInputField").text, Field(p, "TimeInputField").text, Drop(p, "EaseDropdown").captionText.text, Drop(p, "PositionObjDropdown").value));
+        Assert.Equal(("8", "0.5", "OutQuad", 1), (Field(p, "PositionText/PositionXInputField").text, Field(p, "TimeInputField").text, Ease(p), Drop(p, "PositionObjDropdown").value));
+        // Back to typed coordinates: the cleared fields are what Close saves.
+        Drop(p, "PositionTypeDropdown").value = 0;
+        p.Close();
+        Assert.Equal((0.0, "1"), (Saved(nb).vector_x_Value, Saved(nb).rotation_Type));
     }
 
-    // Fault: reopening saved nodes after another node reset the type: a type-1 node reached Contains(null), a type-2 node lost its target.
+    // Fault: reopening saved nodes after another node reset the type: a type-1 node reached Contains(null), a type-2 node lost its target;
+    // opening a new node wrote its ease into the earlier node's data.
     [Fact]
     public void PositionNode_ReopenSavedNodes_KeepTypeOneAndTarget()
     {
@@ -298,18 +310,20 @@ public class MenuTests
         Targets(Target("T1", Vector3.one, "u1"), Target("T2", Vector3.zero, "u2"));
         GameObject a = AddAction("位置");
         PositionNode p = PositionNode.instance;
+        SetEase(p, "InOutSine");
         Drop(p, "PositionTypeDropdown").value = 1;
         Drop(p, "PositionObjDropdown").value = 1;
         p.Close();
         GameObject b = AddAction("位置");
+        Edit(p, "PositionText/PositionXInputField", "2");
         p.Close();
-        Assert.Equal("1", Saved(b).rotation_Type);
+        Assert.Equal(("1", "InOutSine"), (Saved(b).rotation_Type, Saved(a).ease_Value));
 
-        p.Open(cube, b);
-        p.Close();
         p.Open(cube, a);
         p.Close();
-        Assert.Equal("u2", Saved(a).rotation_uuid);
+        p.Open(cube, b);
+        p.Close();
+        Assert.Equal(("u2", 2.0), (Saved(a).rotation_uuid, Saved(b).vector_x_Value));
     }
 
     [Fact]
@@ -335,9 +349,25 @@ public class MenuTests
         Preview(r);
         Assert.Equal(180, copy.parent.localEulerAngles.y, 2);
         Near(new Vector3(0, 0, -1), NodeParent.InverseTransformPoint(copy.position));
+        SetEase(r, "OutBounce");
         r.Close();
         VectorData v = Saved(nb);
         Assert.Equal((180.0, 0.2, "2", "r1"), (v.vector_y_Value, Math.Round(v.time_Value, 3), v.rotation_Type, v.rotation_uuid));
+
+        // A new node leaves the saved ease alone, which comes back as saved.
+        AddAction("旋转");
+        r.Close();
+        PlayerLoop.Step();
+        r.Open(cube, nb);
+        Assert.Equal("OutBounce", Ease(r));
+        // Switched back to typed and saved, the node previews in place, not around its old target.
+        Drop(r, "RotationTypeDropdown").value = 0;
+        r.Close();
+        PlayerLoop.Step();
+        r.Open(cube, nb);
+        Preview(r);
+        Assert.Equal(2, NodeParent.childCount);
+        Assert.Equal(180, NodeParent.GetChild(1).localEulerAngles.y, 2);
     }
 
     [Fact]
