@@ -225,6 +225,7 @@ public class Graph : MonoBehaviour {
         if (parent_graph != null)
         {
             parent_graph.child_graph.Remove(this);
+            parent_graph.data.child_graph.Remove(id);
         }
         // Destroy is deferred to frame end, so the child recursion below still runs; each child
         // removes itself from child_graph, which ends the loop.
@@ -315,6 +316,7 @@ public class Graph : MonoBehaviour {
         if (parent_graph != null)
         {
             parent_graph.child_graph.Remove(this);
+            parent_graph.data.child_graph.Remove(id);
         }
         Destroy(gameObject);
     }

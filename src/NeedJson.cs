@@ -136,7 +136,7 @@ public class NeedJson : MonoBehaviour {
             string s = File.ReadAllText(all_project.btn_path + "Data/DestroyData.txt", Encoding.UTF8);
             destroyDataList = JsonMapper.ToObject<List<DestroyData>>(s);
             // Each entry is removed after its files are tried, so the list is empty once the loop
-            // ends. The file itself is not rewritten here.
+            // ends, and the file is rewritten with what is left.
             for (int i = 0; i < destroyDataList.Count; i++)
             {
                 if (File.Exists(destroyDataList[i].texturepath))
@@ -152,6 +152,7 @@ public class NeedJson : MonoBehaviour {
                     destroyDataList.RemoveAt(i);
                     i--;
             }
+            File.WriteAllText(all_project.btn_path + "Data/DestroyData.txt", JsonMapper.ToJson(destroyDataList));
         }
     }
     public void SetName(string name,string objName)

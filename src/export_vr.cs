@@ -58,11 +58,12 @@ public class export_vr : MonoBehaviour {
                 if (entries[i].Contains(".meta")) { continue; }
                 if (Directory.Exists(entries[i]))
                 {
-                    // Only newly created folders get a Vive.txt; existing ones are kept and
-                    // receive none.
+                    // Every folder gets a Vive.txt with the current project and start point, also
+                    // one that an earlier export created.
                     if (!Directory.Exists(entries[i].Replace(header, dest)))
                     {
                         Directory.CreateDirectory(entries[i].Replace(header, dest));
+                    }
 
                         GameObject target = UnityEngine.GameObject.Find("ParentObj").transform.FindChild("初始点").transform.gameObject;
 
@@ -79,7 +80,6 @@ public class export_vr : MonoBehaviour {
 
         File.WriteAllLines(entries[i].Replace(header, dest) + "/Vive.txt", ui, System.Text.Encoding.UTF8);
                      
-                    }
                     loop_path(header, entries[i], dest);
                 }
                 else if (File.Exists(entries[i]))

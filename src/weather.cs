@@ -252,17 +252,20 @@ public class weather : MonoBehaviour{
             tenkokuObject.overallVolume = 1;
         }
 
-        // The year is a fixed literal and is not read from the sky.
-        text_TOY.text = tenkokuObject.currentMonth + "/" + tenkokuObject.currentDay + "/2015";
+        text_TOY.text = tenkokuObject.currentMonth + "/" + tenkokuObject.currentDay + "/" + tenkokuObject.currentYear;
         string timeOfDayAMPM = "am";
         int h = tenkokuObject.currentHour;
         string m = tenkokuObject.currentMinute.ToString("00");
-        // Only hours above 12 are shifted: hour 15, minute 7 gives "3:07pm (15:07)". Minutes are
-        // always padded to two digits.
-        if (h > 12)
+        // Hours from 12 are pm and shifted down by 12, and hour 0 shows as 12: hour 15, minute 7
+        // gives "3:07pm (15:07)". Minutes are always padded to two digits.
+        if (h >= 12)
         {
             h -= 12;
             timeOfDayAMPM = "pm";
+        }
+        if (h == 0)
+        {
+            h = 12;
         }
         text_TOD.text = h + ":" + m + timeOfDayAMPM + " (" + tenkokuObject.currentHour + ":" + m + ")";//显示的文本
 

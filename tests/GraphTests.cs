@@ -217,6 +217,7 @@ public class GraphTests
         Assert.True(h == null && k == null && b == null && c == null && ah == null && hb == null && bk == null);
         Assert.Equal(new[] { g }, mm.graphList);
         Assert.Empty(g.child_graph);
+        Assert.Empty(g.data.child_graph);
         Assert.Empty(a.rightNodeList[0].lines);
         Assert.Empty(a.rightNodeList[0].data.linesID);
         Assert.False(mm.menu_graph.gameObject.activeSelf);
@@ -241,7 +242,7 @@ public class GraphTests
         Assert.Equal(57.0, b.data.x, 3);
         Assert.True(k.parent_graph == g && k.data.parent_graph == "G");
         Assert.Equal(new[] { k }, g.child_graph);
-        Assert.Contains("K", g.data.child_graph);
+        Assert.Equal(new[] { "K" }, g.data.child_graph);
         Assert.Equal(new[] { g, k }, mm.graphList);
         // At the root the contents go to the scene roots.
         g.Container.OnPointerDown(P(-2));

@@ -111,16 +111,21 @@ public class MediaTests
         Assert.Null(RenderSettings.skybox);
         for (int i = 0; i < panel.Length; i++) panel[i].value = i / 20f;
         panel[3].value = 0.25f;
-        sky.currentMonth = 7; sky.currentDay = 4; sky.currentHour = 15; sky.currentMinute = 7; sky.setLatitude = 30;
+        sky.currentYear = 2021; sky.currentMonth = 7; sky.currentDay = 4; sky.currentHour = 15; sky.currentMinute = 7; sky.setLatitude = 30;
         mute.isOn = true;
         PlayerLoop.Step(0.1f);
         Assert.Same(w.sky, RenderSettings.skybox);
         Assert.Equal(panel.Select(s => s.value), skySliders.Select(s => s.value));
         Assert.Equal(0f, sky.overallVolume);
-        Assert.Equal(new[] { "7/4/2015", "3:07pm (15:07)", "30", "500" }, texts.Select(t => t.text));
+        Assert.Equal(new[] { "7/4/2021", "3:07pm (15:07)", "30", "500" }, texts.Select(t => t.text));
         mute.isOn = false;
+        sky.currentHour = 12; sky.currentMinute = 30;
         PlayerLoop.Step();
         Assert.Equal(1f, sky.overallVolume);
+        Assert.Equal("12:30pm (12:30)", texts[1].text);
+        sky.currentHour = 0;
+        PlayerLoop.Step();
+        Assert.Equal("12:30am (0:30)", texts[1].text);
 
         var saved = weather.Save().Select(d => new weather.WeatherData { key = d.key, value = d.value }).ToList();
         Assert.Equal(18, saved.Count);

@@ -40,6 +40,10 @@ public class ProjectFileTests
         nj.GetDestroyData();
         Assert.False(File.Exists(p + "Texture/old.png") || File.Exists(p + "old.zip"));
         Assert.DoesNotContain(p + "Texture/old.png", xml_to_scene.dirss);
+        // Done entries leave the file: a new texture of that name stays on the next open.
+        File.WriteAllText(p + "Texture/old.png", "new");
+        nj.GetDestroyData();
+        Assert.True(File.Exists(p + "Texture/old.png"));
 
         nj.SetName("椅子", "chair.fbx");
         nj.SetName("新椅子", "chair.prefab");
@@ -134,6 +138,13 @@ public class ProjectFileTests
         Assert.True(File.Exists(dest + "/rplayer_export_Data/AR名片模板.xml"));
         Assert.True(File.Exists(dest + "/rplayer_export_Data/Data/addData.txt"));
         Assert.True(File.Exists(dest + "/rplayer_export_Data/Data/Vive.txt"));
+        // A second export into the same folder names the project and start point of that export.
+        all_project.btn_path = all_project.filePath + "B/";
+        all_project.btn_pathorname = all_project.btn_path + "B.xml";
+        Directory.CreateDirectory(all_project.btn_path + "Data");
+        start.localPosition = new Vector3(4, 5, 6);
+        ev.run(dest);
+        Assert.Equal(new[] { "B.xml", "4", "5", "6", "0", "0", "0" }, File.ReadAllLines(dest + "/rplayer_Data/Vive.txt"));
 
         ui.transform.Find("cancel").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(Vector3.zero, ui.transform.localScale);

@@ -6,6 +6,7 @@ namespace Tenkoku.Core
     public class TenkokuModule : MonoBehaviour
     {
         public float overallVolume = 1f;
+        public int currentYear = 2015;
         public int currentMonth = 3;
         public int currentDay = 21;
         public int currentHour = 12;
