@@ -76,6 +76,7 @@ public class GetExml : MonoBehaviour {
             Debug.LogError("读取错误！");
         }
 
+        www.Dispose();
         www = new WWW("file://" + Application.streamingAssetsPath + "/Table/AttributeTable.txt");
         yield return www;
 

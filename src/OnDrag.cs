@@ -15,7 +15,7 @@ public class OnDrag : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     /// dragImage catches raycasts only while the pointer is inside and the wheel is turning.
     /// Otherwise clicks pass through it.
     /// </summary>
-    void FixedUpdate() {
+    void Update() {
         if (isInput) {
             if (Input.GetAxis("Mouse ScrollWheel") != 0) {
                 dragImage.raycastTarget = true;

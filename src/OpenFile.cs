@@ -40,7 +40,7 @@ public class OpenFile {
 		
 		ofn.defExt = "JPG";//显示文件的类型
 		//注意一下项目不一定要全选 但是0x00000008项不要缺少
-		ofn.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000200 | 0x00000008;//OFN_EXPLORER|OFN_FILEMUSTEXIST|OFN_PATHMUSTEXIST| OFN_ALLOWMULTISELECT|OFN_NOCHANGEDIR
+		ofn.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000008;//OFN_EXPLORER|OFN_FILEMUSTEXIST|OFN_PATHMUSTEXIST|OFN_NOCHANGEDIR
 		
 		// A cancelled dialog returns false and nothing below runs. Subscribers are notified before
 		// the path is written to the text file.

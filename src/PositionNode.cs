@@ -97,12 +97,12 @@ public class PositionNode : MonoBehaviour
             if (float.TryParse(_var, out float out_float))
             {
                 // Only X is replaced; Y and Z keep their earlier values. On bad input the text
-                // resets to "0", but rotationV3 keeps its previous value.
+                // shows rotationV3's value again, which stays as it was.
                 rotationV3 = new Vector3(out_float, rotationV3.y, rotationV3.z);
             }
             else
             {
-                positionXInputField.text = "0";
+                positionXInputField.text = rotationV3.x.ToString();
             }
 
         });
@@ -113,7 +113,7 @@ public class PositionNode : MonoBehaviour
             }
             else
             {
-                positionYInputField.text = "0";
+                positionYInputField.text = rotationV3.y.ToString();
             }
         });
         positionZInputField.onEndEdit.AddListener((_var) => {
@@ -123,19 +123,19 @@ public class PositionNode : MonoBehaviour
             }
             else
             {
-                positionZInputField.text = "0";
+                positionZInputField.text = rotationV3.z.ToString();
             }
         });
         timeInputField.onEndEdit.AddListener((_var) => {
             if (float.TryParse(_var, out float out_float))
             {
-                // The time is the tween duration in seconds. On bad input the text shows "0" while
-                // the last valid duration stays in use.
+                // The time is the tween duration in seconds. On bad input the text shows the last
+                // valid duration again, which stays in use.
                 time_Value = out_float;
             }
             else
             {
-                timeInputField.text = "0";
+                timeInputField.text = time_Value.ToString();
             }
         });
 
@@ -151,7 +151,8 @@ public class PositionNode : MonoBehaviour
         {
             Debug.Log("1234");
             // obj2 is put back at obj1's position before each preview, so repeated previews always
-            // start from the same point.
+            // start from the same point; a preview still running is stopped first.
+            obj2.transform.DOKill();
             obj2.transform.localPosition = obj1.transform.localPosition;
             if (positionObj != null)
             {

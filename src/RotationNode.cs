@@ -89,13 +89,13 @@ public class RotationNode : MonoBehaviour
             float out_float;
             if (float.TryParse(rotationXInputField.text, out out_float))
             {
-                // Each axis field replaces only its own component; text that fails to parse resets
-                // the field to 0 but leaves the stored component as it was.
+                // Each axis field replaces only its own component; text that fails to parse shows
+                // the stored component again, which stays as it was.
                 rotationV3 = new Vector3(out_float, rotationV3.y, rotationV3.z);
             }
             else
             {
-                rotationXInputField.text = 0.ToString();
+                rotationXInputField.text = rotationV3.x.ToString();
             }
         });
         rotationYInputField.onEndEdit.AddListener(delegate
@@ -107,7 +107,7 @@ public class RotationNode : MonoBehaviour
             }
             else
             {
-                rotationYInputField.text = 0.ToString();
+                rotationYInputField.text = rotationV3.y.ToString();
             }
         });
         rotationZInputField.onEndEdit.AddListener(delegate
@@ -119,7 +119,7 @@ public class RotationNode : MonoBehaviour
             }
             else
             {
-                rotationZInputField.text = 0.ToString();
+                rotationZInputField.text = rotationV3.z.ToString();
             }
         });
         timeInputField.onEndEdit.AddListener(delegate
@@ -131,15 +131,17 @@ public class RotationNode : MonoBehaviour
             }
             else
             {
-                timeInputField.text = 0.ToString();
+                timeInputField.text = time_Value.ToString();
             }
         });
         easeDropdown.onValueChanged.AddListener(delegate(int var) {
             vectorData.ease_Value = easeDropdown.captionText.text;
         });
         previewButton.onClick.AddListener(delegate {
+            // A preview still running is stopped before the copy is put back.
             if (rotationObj != null)
             {
+                newRotationObj.transform.DOKill();
                 newRotationObj.transform.localRotation = rotationObj
                     .transform.localRotation;
 
@@ -158,6 +160,7 @@ public class RotationNode : MonoBehaviour
             }
             else
             {
+                obj2.transform.DOKill();
                 obj2.transform.localEulerAngles = obj1.transform.localEulerAngles;
                 obj2.transform.DORotate(rotationV3, time_Value, RotateMode.LocalAxisAdd)
                     .SetEase((Ease)Enum.Parse(typeof(Ease), easeDropdown.captionText.text)); ;
@@ -168,6 +171,7 @@ public class RotationNode : MonoBehaviour
                 if (var == 0)
                 {
                     rotationObjDropdown.gameObject.SetActive(false);
+                    Destroy(rotationObj);
                     rotationObj = null;
                     // Rotation_Type is stored as the text "1" or "2", which is one more than the
                     // dropdown index; Open subtracts one when restoring it.

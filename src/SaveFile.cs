@@ -17,13 +17,14 @@ public class SaveFile {
 		
 		ofn.structSize = Marshal.SizeOf(ofn);
 
-		ofn.filter = "所有文件(*.*)|*.*";
+		ofn.filter = "所有文件(*.*)\0*.*\0";
 		
 		// The chosen path must fit in these 256 characters.
-		ofn.file = new string(new char[256]);
+		ofn.file = _name.PadRight(256, '\0');//用于储存一开始的文件名。那么在点击保存时就直接有模型当前文件名。
 		ofn.maxFile = ofn.file.Length;
 
-		ofn.fileTitle = _name;//用于储存一开始的文件名。那么在点击保存时就直接有模型当前文件名。
+		// The dialog writes the chosen name here; it must fit in 64 characters.
+		ofn.fileTitle = new string(new char[64]);
 		
 		ofn.maxFileTitle = ofn.fileTitle.Length;
 		ofn.initialDir = Application.dataPath;//默认路径
@@ -31,7 +32,7 @@ public class SaveFile {
 		ofn.title = "选择文件夹";//打开窗口标题
 		
 		//注意一下项目不一定要全选 但是0x00000008项不要缺少
-		ofn.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000200 | 0x00000008;//OFN_EXPLORER|OFN_FILEMUSTEXIST|OFN_PATHMUSTEXIST| OFN_ALLOWMULTISELECT|OFN_NOCHANGEDIR
+		ofn.flags = 0x00080000 | 0x00000800 | 0x00000200 | 0x00000008;//OFN_EXPLORER|OFN_PATHMUSTEXIST| OFN_ALLOWMULTISELECT|OFN_NOCHANGEDIR
 		
 		// OnEvent is raised only when the dialog returns true. Cancelling raises nothing.
 		if (WindowSaveDll.GetSaveFileName(ofn))

@@ -49,20 +49,21 @@ public class ScaleNode : MonoBehaviour
         easeDropdown.onValueChanged.AddListener(i => vectorData.ease_Value = easeDropdown.captionText.text);
         previewButton.onClick.AddListener(() =>
         {
+            obj2.transform.DOKill();
             obj2.transform.localScale = obj1.transform.localScale;
             obj2.transform.DOScale(scaleV3, time_Value).SetEase((Ease)Enum.Parse(typeof(Ease), easeDropdown.captionText.text));
         });
         closeButton.onClick.AddListener(Close);
     }
 
-    // Text that is not a number resets the field to 0 and keeps the old value.
+    // Text that is not a number shows the old value again, which is kept.
     float Parse(InputField field, string text, float old)
     {
         if (float.TryParse(text, out float f))
         {
             return f;
         }
-        field.text = "0";
+        field.text = old.ToString();
         return old;
     }
 

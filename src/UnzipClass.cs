@@ -40,8 +40,9 @@ internal class UnZipClass
                 if (!String.IsNullOrEmpty(fileName))
                 {
                     if (entry.CompressedSize == 0)
-                    { //解压到这为止
-                        break;
+                    { // An empty file is created as it is, and the entries after it are still extracted.
+                        File.Create(unZipFilePatah + fileName).Dispose();
+                        continue;
                     }
                     using (FileStream stream = File.Create(unZipFilePatah + fileName))
                     {

@@ -88,7 +88,9 @@ public class export_vr : MonoBehaviour {
                 }
 
             }
-        }catch (UnityException ex) {
+        }catch (System.Exception ex) {
+            // A failed copy or a missing start point is logged and ends this folder's copy; the export
+            // goes on with the rest and the panel closes.
 
             Debug.LogWarning(ex.Message);
         }

@@ -71,7 +71,10 @@ public class MusicPlayer : MonoBehaviour {
         try
         {
             // Chain: memory stream, MP3 decoder, 32-bit channel, WaveOut; any failure logs and
-            // returns false with the player left unset if WaveOut was not reached.
+            // returns false with the player left unset if WaveOut was not reached. A marker loaded
+            // again first releases its earlier device and readers.
+            if (iwavePlayer != null) { iwavePlayer.Dispose(); iwavePlayer = null; }
+            if (waveChannel32 != null) { waveChannel32.Dispose(); }
             var mp3Stream = new MemoryStream(data);
             waveStream = new Mp3FileReader(mp3Stream);
             waveChannel32 = new WaveChannel32(waveStream);

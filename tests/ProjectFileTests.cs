@@ -91,22 +91,24 @@ public class ProjectFileTests
         string dir = Path.GetDirectoryName(TestScene.NewAssets()), zip = dir + "/t.zip";
         ZipConstants.DefaultCodePage = Encoding.GetEncoding("GB2312").CodePage;
         using (var zs = new ZipOutputStream(File.Create(zip)))
-            foreach (string name in new[] { "根/子/文件.txt", "根/a.txt", "Xrooted.txt", "根/../up.txt", "根/.DS_Store" })
+            foreach (string name in new[] { "根/空.txt", "根/子/文件.txt", "根/a.txt", "Xrooted.txt", "根/../up.txt", "根/.DS_Store" })
             {
-                zs.PutNextEntry(new ZipEntry(name));
-                zs.Write(new byte[] { 1, 2 }, 0, 2);
+                zs.PutNextEntry(new ZipEntry(name) { CompressionMethod = CompressionMethod.Stored });
+                zs.Write(new byte[] { 1, 2 }, 0, name.Contains("空") ? 0 : 2);
             }
         // ZipEntry drops a leading '/', so the rooted name is patched into the archive's bytes.
         Encoding l1 = Encoding.GetEncoding(28591);
         File.WriteAllBytes(zip, l1.GetBytes(l1.GetString(File.ReadAllBytes(zip)).Replace("Xrooted", "/rooted")));
 
         new UnZipClass().UnZipDirectory(zip, dir + "/out/");
-        Assert.Equal(new[] { "根/a.txt", "根/子/文件.txt" },
+        Assert.Equal(new[] { "根/a.txt", "根/子/文件.txt", "根/空.txt" },
             Directory.GetFiles(dir + "/out", "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 5).Replace("\\", "/")).OrderBy(f => f));
         Assert.False(File.Exists(dir + "/up.txt"));
 
         Directory.CreateDirectory(dir + "/flat");
         new UnZipClass().UnZipFile(zip, dir + "/flat/");
+        // An empty file first does not end the extraction.
+        Assert.Empty(File.ReadAllBytes(dir + "/flat/空.txt"));
         Assert.Equal(new byte[] { 1, 2 }, File.ReadAllBytes(dir + "/flat/文件.txt"));
     }
 

@@ -208,6 +208,10 @@ public class SceneToolTests
         drag.OnPointerExit(null);
         PlayerLoop.Step();
         Assert.False(drag.dragImage.raycastTarget);
+        // A wheel turn in a frame shorter than the fixed step is seen too.
+        drag.OnPointerEnter(null);
+        PlayerLoop.Step(0.01f);
+        Assert.True(drag.dragImage.raycastTarget);
         Input.SetAxis("Mouse ScrollWheel", 0);
 
         // A held left button hides OnDrag1 panels not under the pointer, unless their TitleTest parent keeps them.

@@ -129,6 +129,11 @@ namespace DG.Tweening
             float dt = Time.deltaTime;
             foreach (var t in tweens.ToArray()) if (!t.Advance(dt)) tweens.Remove(t);
         }
+
+        internal static void Kill(Transform target)
+        {
+            if (instance != null) foreach (var t in instance.tweens) if (t.target == target) t.killed = true;
+        }
     }
 
     public static class TweenSettingsExtensions
@@ -144,6 +149,9 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        /// <summary>Stops the target's running tweens where they are.</summary>
+        public static void DOKill(this Transform target) => DOTweenComponent.Kill(target);
+
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             var from = target.position;

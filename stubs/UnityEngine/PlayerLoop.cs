@@ -14,6 +14,7 @@ namespace UnityEngine
         internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         public static event Action onReset;
+        static float fixedTime;
 
         public static void Step(float deltaTime = 0.02f)
         {
@@ -23,8 +24,10 @@ namespace UnityEngine
             var all = GameObject.SceneObjects(false).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (var b in all)
                 if (Live(b) && b.awoken && !b.started) { b.started = true; Send(b, "Start"); }
-            foreach (var name in new[] { "FixedUpdate", "Update" })
-                foreach (var b in all) if (Live(b) && b.started) Send(b, name);
+            // FixedUpdate runs once per whole fixed step of 0.02 s that the frame completes, so a short frame may have none.
+            for (fixedTime += deltaTime; fixedTime >= 0.02f; fixedTime -= 0.02f)
+                foreach (var b in all) if (Live(b) && b.started) Send(b, "FixedUpdate");
+            foreach (var b in all) if (Live(b) && b.started) Send(b, "Update");
             foreach (var c in coroutines.ToList()) if (c.Ready()) c.Advance();
             foreach (var b in all)
                 if (Live(b) && b.go.GetComponent<Camera>() is Camera cam && cam.isActiveAndEnabled) Send(b, "OnPostRender");
@@ -43,7 +46,7 @@ namespace UnityEngine
             coroutines.Clear();
             destroyQueue.Clear();
             Resources.cache.Clear();
-            Time.time = Time.deltaTime = 0;
+            Time.time = Time.deltaTime = fixedTime = 0;
             Time.frameCount = 0;
             Input.Clear();
             Screen.Clear();
