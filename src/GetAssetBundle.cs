@@ -11,16 +11,11 @@ using UnityEngine.UI;
 public class GetAssetBundle : MonoBehaviour
 {
     private GameObject uiObj;
-    private GameObject uiObj2;
     public bool isBo = false;
     public static AssetBundle assetObj;
     public static Dictionary<string, AssetBundle> assetBundleDic = new Dictionary<string, AssetBundle>();
     public static Dictionary<string, Texture2D> assetBundleTextureDic = new Dictionary<string, Texture2D>();
     public static Dictionary<string,GameObject> objDic = new Dictionary<string, GameObject>(); 
-    /// <summary>
-    /// Entries are keyed by lower-case bundle name.
-    /// </summary>
-    private static Dictionary<string, int> qw;
     //存储AssetBundle对象
     public Dictionary<string, UnityEngine.Object> assetBundleObjDic = new Dictionary<string, UnityEngine.Object>();
 

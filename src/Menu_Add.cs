@@ -123,8 +123,6 @@ public class Menu_Add : MonoBehaviour
         component = null;
     }
 
-    private static Dictionary<string, int> nameLookup;
-
     public void GetReadJson()
     {
         // Throws if the file is missing. Awake calls this, so the menu is built before Start hides
@@ -153,7 +151,6 @@ public class Menu_Add : MonoBehaviour
         go.AddComponent<HandlerUpdate>();
         go.GetComponent<HandlerUpdate>().Init(); 
         handheld = go.GetComponent<HandlerUpdate>();
-        List<AddData> pos = new List<AddData>();
         foreach (var item in _addDataList)
         {
             GameObject gameBut = Instantiate<GameObject>(butObj);

@@ -23,7 +23,6 @@ public class MusicPlayer : MonoBehaviour {
 
     private WaveChannel32 waveChannel32;
 
-    Texture2D t;
     // Use this for initialization
     void Start () {
      
