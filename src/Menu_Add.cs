@@ -16,9 +16,9 @@ public class Menu_Add : MonoBehaviour
     public GameObject gameObj;
     public GameObject PosObj;
     public Vector2 PosMax;
-    public HandlerUpdate handheld;
+    public HandlerUpdate handler;
     private GameObject animatorButObj;
-    private bool is_getoer;
+    private bool is_built;
 
     private void Awake()
     {
@@ -66,15 +66,15 @@ public class Menu_Add : MonoBehaviour
         this.component = component;
         // GetData sets this flag during Awake, so the animator list is rebuilt on every open once
         // the buttons exist.
-        if (is_getoer)
+        if (is_built)
         {
             GetAnimatorData();
         }
-        // Steet reads component.animatorObj, so it needs a non-null component with an animator
+        // ShowActions reads component.animatorObj, so it needs a non-null component with an animator
         // object.
         if (component != null)
         {
-            Steet(gameObj);
+            ShowActions(gameObj);
         }
         
     }
@@ -150,7 +150,7 @@ public class Menu_Add : MonoBehaviour
         go.transform.SetParent(butImageObj.transform.parent);
         go.AddComponent<HandlerUpdate>();
         go.GetComponent<HandlerUpdate>().Init(); 
-        handheld = go.GetComponent<HandlerUpdate>();
+        handler = go.GetComponent<HandlerUpdate>();
         foreach (var item in _addDataList)
         {
             GameObject gameBut = Instantiate<GameObject>(butObj);
@@ -161,7 +161,7 @@ public class Menu_Add : MonoBehaviour
             {
                 gameBut.AddComponent<ActionEvent>();
                 gameBut.GetComponent<ActionEvent>().menu_H = butImageObj;
-                // The component may be unset when this runs from Awake. Steet assigns the open
+                // The component may be unset when this runs from Awake. ShowActions assigns the open
                 // component to every button it shows.
                 gameBut.GetComponent<ActionEvent>().component = component;
                 gameBut.GetComponent<ActionEvent>().button = butObj;
@@ -226,7 +226,7 @@ public class Menu_Add : MonoBehaviour
             }
             go.GetComponent<HandlerUpdate>().objList.Add(gameBut);
             // A button is hidden if the list holds fewer than nine entries after it is added.
-            // Steet later shows the ones that suit the selected object.
+            // ShowActions later shows the ones that suit the selected object.
             if (go.GetComponent<HandlerUpdate>().objList.Count < 9)
             {
                 gameBut.SetActive(false);
@@ -248,10 +248,10 @@ public class Menu_Add : MonoBehaviour
         
         gameObj = go;
         go.SetActive(true);
-        is_getoer = true;
+        is_built = true;
         GetAnimatorData();
     }
-    public void Steet(GameObject _go)
+    public void ShowActions(GameObject _go)
     {
         
         string[] str = new string[0];
@@ -337,45 +337,45 @@ public class Menu_Add : MonoBehaviour
         }
         return _addData;
     }
-    public void AddInputNode(GameObject _go,bool _isBo)
+    public void AddInputNode(GameObject _go,bool _openEditor)
     {
-        ValueEvent pos = _go.GetComponent<ValueEvent>();
+        ValueEvent valueEvent = _go.GetComponent<ValueEvent>();
         // The node count is read before the new node is added, so it becomes the new node's index.
         // For example, with 3 existing nodes the new one gets index 3.
         GameObject gameBut = MainManager.Instance.CreateNodeButton(component.transform, component.nodeButtonList.Count);
         var leftNode = gameBut.transform.Find("LeftButton").gameObject;
         var rightNode = gameBut.transform.Find("RightButton").gameObject;
-        if (pos.Left)
+        if (valueEvent.Left)
         {
             leftNode.SetActive(true);
             leftNode.GetComponent<Node>().SetNodeParentType();
-            leftNode.GetComponent<Node>().data.nodeName = pos.name;
-            leftNode.GetComponent<Node>().data.nodeValue = pos.value;
+            leftNode.GetComponent<Node>().data.nodeName = valueEvent.name;
+            leftNode.GetComponent<Node>().data.nodeValue = valueEvent.value;
             leftNode.GetComponent<Node>().data.index = component.nodeButtonList.Count;
         }
        
-        if (pos.Right)
+        if (valueEvent.Right)
         {
             rightNode.SetActive(true);
             rightNode.GetComponent<Node>().SetNodeParentType();
             // A node with both sides gets the fixed end label on its right side. Only a right-only
             // node carries the action name there.
-            if (pos.Left)
+            if (valueEvent.Left)
             {
                 rightNode.GetComponent<Node>().data.nodeName = "结束";
                 rightNode.GetComponent<Node>().data.index = component.nodeButtonList.Count;
             }
             else
             {
-                rightNode.GetComponent<Node>().data.nodeName = pos.name;
+                rightNode.GetComponent<Node>().data.nodeName = valueEvent.name;
                 rightNode.GetComponent<Node>().data.index = component.nodeButtonList.Count;
             }
-            rightNode.GetComponent<Node>().data.nodeValue = pos.value;
+            rightNode.GetComponent<Node>().data.nodeValue = valueEvent.value;
         }
         component.nodeButtonList.Add(gameBut);
-        gameBut.transform.Find("Text").GetComponent<Text>().text = pos.name;
+        gameBut.transform.Find("Text").GetComponent<Text>().text = valueEvent.name;
 
-        if (pos.Left)
+        if (valueEvent.Left)
         {
             component.leftNodeList.Add(leftNode.GetComponent<Node>());
             // The node data goes into the saved lists before InitNode runs.
@@ -383,16 +383,16 @@ public class Menu_Add : MonoBehaviour
             leftNode.GetComponent<Node>().InitNode();
         }
        
-        if (pos.Right)
+        if (valueEvent.Right)
         {
             component.rightNodeList.Add(rightNode.GetComponent<Node>());
             component.data.rightNodeList.Add(rightNode.GetComponent<Node>().data);
             rightNode.GetComponent<Node>().InitNode();
         }
         // The editors get component.animatorObj, so they open before Close clears component.
-        if (_isBo)
+        if (_openEditor)
         {
-            switch (pos.value)
+            switch (valueEvent.value)
             {
                 case 3:
                     PositionNode.instance.Open(component.animatorObj, gameBut);

@@ -106,7 +106,7 @@ public class MenuTests
     static void Click(HandlerUpdate h, string name) => h.objList.First(o => o.name == name).GetComponent<Button>().onClick.Invoke();
     static string[] Shown(HandlerUpdate h) => h.objList.Where(o => o.activeSelf).Select(o => o.name).ToArray();
     HandlerUpdate SubMenu() => menuAdd.transform.Find("Menu(Clone)").GetComponent<HandlerUpdate>();
-    float SubMenuOffset(string entry) => SubMenu().transform.position.x - menuAdd.handheld.objList.First(o => o.name == entry).transform.position.x;
+    float SubMenuOffset(string entry) => SubMenu().transform.position.x - menuAdd.handler.objList.First(o => o.name == entry).transform.position.x;
     static InputField Field(Component p, string path) => p.transform.Find(path).GetComponent<InputField>();
     static Dropdown Drop(Component p, string path) => p.transform.Find(path).GetComponent<Dropdown>();
     static Transform NodeParent => GameObject.Find("NodeParentObj").transform;
@@ -132,7 +132,7 @@ public class MenuTests
     GameObject AddAction(string name)
     {
         OpenMenu();
-        Click(menuAdd.handheld, name);
+        Click(menuAdd.handler, name);
         PlayerLoop.Step();
         return comp.nodeButtonList.Last();
     }
@@ -144,9 +144,9 @@ public class MenuTests
         Input.mousePosition = new Vector3(100, 500, 0);
         OpenMenu();
         Assert.True(menuComp.gameObject.activeSelf);
-        Near(new Vector3(300, 500, 0), menuAdd.handheld.transform.position);
-        Assert.Equal(new[] { "显示", "隐藏", "媒体" }, Shown(menuAdd.handheld));
-        Click(menuAdd.handheld, "媒体");
+        Near(new Vector3(300, 500, 0), menuAdd.handler.transform.position);
+        Assert.Equal(new[] { "显示", "隐藏", "媒体" }, Shown(menuAdd.handler));
+        Click(menuAdd.handler, "媒体");
         Assert.Equal(new[] { "播放", "暂停", "停止" }, Shown(SubMenu()));
 
         Click(SubMenu(), "播放");
@@ -165,24 +165,24 @@ public class MenuTests
         // Later opens show exactly the new object's row, also after the panel closed itself, with sub-menus on the panel's side.
         cube.tag = "Light";
         OpenMenu();
-        Assert.Equal(new[] { "旋转", "显示", "隐藏" }, Shown(menuAdd.handheld));
+        Assert.Equal(new[] { "旋转", "显示", "隐藏" }, Shown(menuAdd.handler));
         for (int i = 0; i < 60; i++) PlayerLoop.Step();
-        Assert.True(menuAdd.handheld == null);
+        Assert.True(menuAdd.handler == null);
         cube.tag = "Obj";
         Input.mousePosition = new Vector3(900, 500, 0);
         OpenMenu();
-        Assert.Equal(new[] { "位置", "旋转", "缩放", "动画", "显示", "隐藏" }, Shown(menuAdd.handheld));
-        Click(menuAdd.handheld, "动画");
+        Assert.Equal(new[] { "位置", "旋转", "缩放", "动画", "显示", "隐藏" }, Shown(menuAdd.handler));
+        Click(menuAdd.handler, "动画");
         Assert.True(SubMenuOffset("动画") < 0);
-        Click(menuAdd.handheld, "显示");
+        Click(menuAdd.handler, "显示");
         cube.tag = "mp3";
         Input.mousePosition = new Vector3(100, 500, 0);
         OpenMenu();
-        Click(menuAdd.handheld, "媒体");
+        Click(menuAdd.handler, "媒体");
         Assert.True(SubMenuOffset("媒体") > 0);
         comp.animatorObj = new GameObject("StartButton");
         OpenMenu();
-        Assert.Equal(new[] { "显示", "隐藏" }, Shown(menuAdd.handheld));
+        Assert.Equal(new[] { "显示", "隐藏" }, Shown(menuAdd.handler));
     }
 
     [Fact]
@@ -209,7 +209,7 @@ public class MenuTests
         Build("Obj");
         cube.AddComponent<Animator>().parameters = new[] { new AnimatorControllerParameter { name = "Run" }, new AnimatorControllerParameter { name = "Jump" } };
         OpenMenu();
-        Click(menuAdd.handheld, "动画");
+        Click(menuAdd.handler, "动画");
         Assert.Equal(new[] { "Run", "Jump" }, Shown(SubMenu()));
         Click(SubMenu(), "Jump");
         Assert.Equal(("Jump", 0), (Assert.Single(comp.data.leftNodeList).nodeName, comp.data.leftNodeList[0].nodeValue));
@@ -227,7 +227,7 @@ public class MenuTests
         var entries = Enumerable.Range(0, 20).Select(i => new AddData { name = "e" + i, value = 1, Left = true }).ToList();
         Build("mp3", JsonMapper.ToJson(new List<AddData> { new AddData { name = "媒体", value = 6, addDataList = entries } }));
         OpenMenu();
-        Click(menuAdd.handheld, "媒体");
+        Click(menuAdd.handler, "媒体");
         HandlerUpdate h = SubMenu();
         h.OnPointerEnter(null);
         Func<string> page = () =>
