@@ -18,7 +18,7 @@ public class PositionNode : MonoBehaviour
     /// cube的GameObject
     /// </summary>
     private GameObject obj2;
-    private Vector3 rotationV3;
+    private Vector3 positionV3;
     private float time_Value;
 
     private GameObject parentGO;        //NodeCanvas
@@ -76,7 +76,7 @@ public class PositionNode : MonoBehaviour
         positionObjDropdown = parentGO.transform.Find("PositionObjDropdown").GetComponent<Dropdown>();
 
         render = Resources.Load<RenderTexture>("NodeCamera");
-        rotationV3 = new Vector3();
+        positionV3 = new Vector3();
         time_Value = 0;
 
 
@@ -97,33 +97,33 @@ public class PositionNode : MonoBehaviour
             if (float.TryParse(_var, out float out_float))
             {
                 // Only X is replaced; Y and Z keep their earlier values. On bad input the text
-                // shows rotationV3's value again, which stays as it was.
-                rotationV3 = new Vector3(out_float, rotationV3.y, rotationV3.z);
+                // shows positionV3's value again, which stays as it was.
+                positionV3 = new Vector3(out_float, positionV3.y, positionV3.z);
             }
             else
             {
-                positionXInputField.text = rotationV3.x.ToString();
+                positionXInputField.text = positionV3.x.ToString();
             }
 
         });
         positionYInputField.onEndEdit.AddListener((_var) => {
             if (float.TryParse(_var, out float out_float))
             {
-                rotationV3 = new Vector3(rotationV3.x, out_float, rotationV3.z);
+                positionV3 = new Vector3(positionV3.x, out_float, positionV3.z);
             }
             else
             {
-                positionYInputField.text = rotationV3.y.ToString();
+                positionYInputField.text = positionV3.y.ToString();
             }
         });
         positionZInputField.onEndEdit.AddListener((_var) => {
             if (float.TryParse(_var, out float out_float))
             {
-                rotationV3 = new Vector3(rotationV3.x, rotationV3.y, out_float);
+                positionV3 = new Vector3(positionV3.x, positionV3.y, out_float);
             }
             else
             {
-                positionZInputField.text = rotationV3.z.ToString();
+                positionZInputField.text = positionV3.z.ToString();
             }
         });
         timeInputField.onEndEdit.AddListener((_var) => {
@@ -159,11 +159,11 @@ public class PositionNode : MonoBehaviour
                 // The copy moves in the preview parent's frame, where the copies stand at their
                 // objects' local positions. Enum.Parse throws if the caption text is not an Ease
                 // member name.
-                obj2.transform.DOLocalMove(rotationV3, time_Value).SetEase((Ease)(Enum.Parse(typeof(Ease), easeDropdown.captionText.text)));
+                obj2.transform.DOLocalMove(positionV3, time_Value).SetEase((Ease)(Enum.Parse(typeof(Ease), easeDropdown.captionText.text)));
             }
             else
             {
-                obj2.transform.DOLocalMove(rotationV3, time_Value).SetEase((Ease)(Enum.Parse(typeof(Ease), easeDropdown.captionText.text)));
+                obj2.transform.DOLocalMove(positionV3, time_Value).SetEase((Ease)(Enum.Parse(typeof(Ease), easeDropdown.captionText.text)));
             }
         });
 
@@ -175,7 +175,7 @@ public class PositionNode : MonoBehaviour
                 // cleared to 0 and the fields made editable again.
                 positionObjDropdown.gameObject.SetActive(false);
                 positionObj = null;
-                rotationV3 = Vector3.zero;
+                positionV3 = Vector3.zero;
                 vectorData.rotation_Type = "1";
 
                 positionXInputField.text = "0";
@@ -223,7 +223,7 @@ public class PositionNode : MonoBehaviour
             }
         }
         // The chosen object's position is what the preview goes to and what Close saves.
-        rotationV3 = positionObj.transform.position;
+        positionV3 = positionObj.transform.position;
         positionXInputField.text = positionObj.transform.position.x.ToString();
         positionYInputField.text = positionObj.transform.position.y.ToString();
         positionZInputField.text = positionObj.transform.position.z.ToString();
@@ -291,9 +291,9 @@ public class PositionNode : MonoBehaviour
     {
         // This gives mouse handling back to the manager that Open disabled.
         mouse.isThis = true;
-        vectorData.vector_x_Value = rotationV3.x;
-        vectorData.vector_y_Value = rotationV3.y;
-        vectorData.vector_z_Value = rotationV3.z;
+        vectorData.vector_x_Value = positionV3.x;
+        vectorData.vector_y_Value = positionV3.y;
+        vectorData.vector_z_Value = positionV3.z;
         vectorData.time_Value = time_Value;
         // The edited settings are written to the Node on the button's LeftButton child. Open reads
         // them back from the same place.
@@ -365,7 +365,7 @@ public class PositionNode : MonoBehaviour
 
         if (butObj.transform.Find("LeftButton").GetComponent<Node>().data.vectorData == null)
         {
-            rotationV3 = Vector3.zero;
+            positionV3 = Vector3.zero;
             time_Value = 0;
             // The new data comes first: the ease listener writes into vectorData.
             vectorData = new VectorData();
@@ -378,7 +378,7 @@ public class PositionNode : MonoBehaviour
             vectorData = butObj.transform.Find("LeftButton").GetComponent<Node>().data.vectorData;
             // Kept here: the type-2 listener below selects object 0 and overwrites the uuid.
             string uuid = vectorData.rotation_uuid;
-            time_Value = float.Parse(vectorData.time_Value.ToString());
+            time_Value = (float)vectorData.time_Value;
 
             //遍历下拉菜单
             for (int i = 0; i < easeDropdown.options.Count; i++)
@@ -420,23 +420,21 @@ public class PositionNode : MonoBehaviour
                 }
             }
             // Read after the type and target are restored, whose listeners set the vector.
-            // The stored values are sent through their string form and parsed back to float.
-            // float.Parse throws if that text is not a number.
-            rotationV3 = new Vector3(float.Parse(vectorData.vector_x_Value.ToString()), float.Parse(vectorData.vector_y_Value.ToString()), float.Parse(vectorData.vector_z_Value.ToString()));
+            positionV3 = new Vector3((float)vectorData.vector_x_Value, (float)vectorData.vector_y_Value, (float)vectorData.vector_z_Value);
         }
 
-        positionXInputField.text = rotationV3.x.ToString();
-        positionYInputField.text = rotationV3.y.ToString();
-        positionZInputField.text = rotationV3.z.ToString();
+        positionXInputField.text = positionV3.x.ToString();
+        positionYInputField.text = positionV3.y.ToString();
+        positionZInputField.text = positionV3.z.ToString();
 
         timeInputField.text = time_Value.ToString();
 
 
         // vectorData is synced with the fields now, so it is complete even if the panel is closed
         // without any edits.
-        vectorData.vector_x_Value = rotationV3.x;
-        vectorData.vector_y_Value = rotationV3.y;
-        vectorData.vector_z_Value = rotationV3.z;
+        vectorData.vector_x_Value = positionV3.x;
+        vectorData.vector_y_Value = positionV3.y;
+        vectorData.vector_z_Value = positionV3.z;
         vectorData.time_Value = time_Value;
         vectorData.ease_Value = easeDropdown.captionText.text;
 

@@ -405,14 +405,12 @@ public class RotationNode : MonoBehaviour
         {
             vectorData =
                 butObj.transform.Find("LeftButton").GetComponent<Node>().data.vectorData;
-            // These values go through ToString and back through float.Parse, so they must
-            // round-trip as numbers in the current culture or Parse will throw.
             rotationV3 =
-                new Vector3(float.Parse(vectorData.vector_x_Value.ToString()),
-                    float.Parse(vectorData.vector_y_Value.ToString()),
-                    float.Parse(vectorData.vector_z_Value.ToString()));
+                new Vector3((float)vectorData.vector_x_Value,
+                    (float)vectorData.vector_y_Value,
+                    (float)vectorData.vector_z_Value);
             time_Value =
-                float.Parse(vectorData.time_Value.ToString());
+                (float)vectorData.time_Value;
             for (var i = 0; i < easeDropdown.options.Count; i++)
             {
                 if (easeDropdown.options[i].text == vectorData.ease_Value)
