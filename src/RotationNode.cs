@@ -156,14 +156,14 @@ public class RotationNode : MonoBehaviour
                 // LocalAxisAdd rotates by v relative to the current local rotation rather than to
                 // an absolute target, so the preview starts from the pivot's copied rotation.
                 newRotationObj.transform.DORotate(v, time_Value, RotateMode.LocalAxisAdd)
-                    .SetEase((Ease)Enum.Parse(typeof(Ease), easeDropdown.captionText.text)); ;
+                    .SetEase((Ease)Enum.Parse(typeof(Ease), easeDropdown.captionText.text));
             }
             else
             {
                 obj2.transform.DOKill();
                 obj2.transform.localEulerAngles = obj1.transform.localEulerAngles;
                 obj2.transform.DORotate(rotationV3, time_Value, RotateMode.LocalAxisAdd)
-                    .SetEase((Ease)Enum.Parse(typeof(Ease), easeDropdown.captionText.text)); ;
+                    .SetEase((Ease)Enum.Parse(typeof(Ease), easeDropdown.captionText.text));
             }
          });
         rotationTypeDropdown.onValueChanged.AddListener(
