@@ -35,12 +35,12 @@ public class GetAssetBundle : MonoBehaviour
         uiObj = GameObj(name, true);
         return uiObj;
     }
-    GameObject GameObj(string name, bool isBo)
+    GameObject GameObj(string name, bool toCanvas)
     {
         // Throws KeyNotFound if the prefab has not finished loading.
         GameObject obj = Instantiate(assetBundleObjDic[name]) as GameObject;
         obj.name = name;
-        if (isBo)
+        if (toCanvas)
             obj.transform.parent = GameObject.Find("Canvas").transform;
         return obj;
     }

@@ -268,7 +268,7 @@ public class NeedJson : MonoBehaviour {
             }
         }
     }
-    public void SetNoisyPathList(string _type,string _value,bool is_bo=true)
+    public void SetNoisyPathList(string _type,string _value,bool is_save=true)
     {
         if (noisyPathDic.ContainsKey(_type))
         {
@@ -278,7 +278,7 @@ public class NeedJson : MonoBehaviour {
         {
             noisyPathDic.Add(_type, _value);
         }
-        if(is_bo)
+        if(is_save)
         {
             SetNoisyJson();
         }

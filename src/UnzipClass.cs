@@ -27,9 +27,9 @@ internal class UnZipClass
     }
     /// <summary>
     /// Folder parts of entry names are dropped, so entries with the same file name overwrite each
-    /// other. unZipFilePatah is joined by plain concatenation, so it needs a trailing separator.
+    /// other. unZipFilePath is joined by plain concatenation, so it needs a trailing separator.
     /// </summary>
-    public void UnZipFile(string zipFilePath, string unZipFilePatah)
+    public void UnZipFile(string zipFilePath, string unZipFilePath)
     {
         using (ZipInputStream inputStream = new ZipInputStream(File.OpenRead(zipFilePath)))
         {
@@ -41,10 +41,10 @@ internal class UnZipClass
                 {
                     if (entry.CompressedSize == 0)
                     { // An empty file is created as it is, and the entries after it are still extracted.
-                        File.Create(unZipFilePatah + fileName).Dispose();
+                        File.Create(unZipFilePath + fileName).Dispose();
                         continue;
                     }
-                    using (FileStream stream = File.Create(unZipFilePatah + fileName))
+                    using (FileStream stream = File.Create(unZipFilePath + fileName))
                     {
                         while (true)
                         {
@@ -65,7 +65,7 @@ internal class UnZipClass
             }
         }
     }
-    public bool UnZipDirectory(string zipDirectoryPath, string unZipDirecotyPath)
+    public bool UnZipDirectory(string zipDirectoryPath, string unZipDirectoryPath)
     {
         bool result = true;
         
@@ -81,23 +81,23 @@ internal class UnZipClass
                 if (!IsRelativeEntryName(entry.Name))
                     continue;
                 entry.IsUnicodeText = true;
-                string directorName = Path.GetDirectoryName(entry.Name);
+                string directoryName = Path.GetDirectoryName(entry.Name);
                 string fileName = Path.GetFileName(entry.Name);
-                if (!String.IsNullOrEmpty(unZipDirecotyPath + directorName))
+                if (!String.IsNullOrEmpty(unZipDirectoryPath + directoryName))
                 {
-                    Directory.CreateDirectory(unZipDirecotyPath + directorName);
+                    Directory.CreateDirectory(unZipDirectoryPath + directoryName);
                 }
                 if (!String.IsNullOrEmpty(fileName))
                 {
                     if (entry.IsDirectory)
                     {//创建文件夹
-                        directorName = Path.GetDirectoryName(unZipDirecotyPath + entry.Name);
-                        Directory.CreateDirectory(unZipDirecotyPath + directorName);
+                        directoryName = Path.GetDirectoryName(unZipDirectoryPath + entry.Name);
+                        Directory.CreateDirectory(unZipDirectoryPath + directoryName);
                     }
                     // Any entry whose path contains ".DS_Store" anywhere is not written.
                     if (entry.Name.Contains(".DS_Store"))
                         continue;
-                    using (FileStream stream = File.Create(unZipDirecotyPath + entry.Name))
+                    using (FileStream stream = File.Create(unZipDirectoryPath + entry.Name))
                     {
                         while (true)
                         {
