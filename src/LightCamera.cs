@@ -53,13 +53,13 @@ public class lightCamera : MonoBehaviour {
                 // three times width. For 1920x1080, 1080/1920 is 0 and 1920/1080 is 1, so the last
                 // branch runs and opens a 1658x864 window (1080*0.8 high, 1080*1.92*0.8 wide).
                 if (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width > 2) {
-                    Screen.SetResolution((int)((float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width * num * 0.8f), (int)((float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width * 0.8f), false);
+                    Screen.SetResolution((int)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width * num * 0.8f), (int)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width * 0.8f), false);
 
                 } else if (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height > 2) {
-                    Screen.SetResolution((int)((float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * num * 0.8f), (int)((float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * 0.8f), false);
+                    Screen.SetResolution((int)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * num * 0.8f), (int)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * 0.8f), false);
 
                 } else {
-                    Screen.SetResolution((int)((float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * num * 0.8f), (int)((float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * 0.8f), false);
+                    Screen.SetResolution((int)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * num * 0.8f), (int)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * 0.8f), false);
 
                 }
                 is_windows = false;
