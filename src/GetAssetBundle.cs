@@ -67,8 +67,7 @@ public class GetAssetBundle : MonoBehaviour
         else
         {
             // Unknown names get a blank 10x10 texture, so callers never get null.
-            var texture2D = new Texture2D(10, 10);
-            return texture2D;
+            return new Texture2D(10, 10);
         }
     }
 

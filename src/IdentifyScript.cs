@@ -25,9 +25,9 @@ public class IdentifyScript : MonoBehaviour {
             if(texture.width > texture.height) {
                 // The longer side gets 0.256 and the shorter side keeps the aspect ratio. A
                 // 512x256 texture gives z = 0.001*256*(256/512) = 0.128.
-                gameObject.transform.localScale = new Vector3(0.256f, 0.1f, 0.001f * texture.height * (256.0f / (texture.width * 1.0f)));
+                gameObject.transform.localScale = new Vector3(0.256f, 0.1f, 0.001f * texture.height * (256.0f / texture.width));
             } else {
-                gameObject.transform.localScale = new Vector3(0.001f * texture.width * (256.0f / (texture.height * 1.0f)), 0.1f, 0.256f);
+                gameObject.transform.localScale = new Vector3(0.001f * texture.width * (256.0f / texture.height), 0.1f, 0.256f);
             }
         }
 

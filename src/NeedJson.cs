@@ -290,9 +290,7 @@ public class NeedJson : MonoBehaviour {
          {
             // A stored value holds several entries joined by "&|n". Empty pieces are dropped, and
             // an unknown type gives an empty array.
-            string[] list = noisyPathDic[_type].Split(new string[] { "&|n" }, System.StringSplitOptions.RemoveEmptyEntries);
-           
-            return list;
+            return noisyPathDic[_type].Split(new string[] { "&|n" }, System.StringSplitOptions.RemoveEmptyEntries);
          }
          return new string[0];
     }

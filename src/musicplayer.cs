@@ -50,8 +50,7 @@ public class MusicPlayer : MonoBehaviour {
             using (var fileStream = new FileStream(path, FileMode.Open))
             {
                 // The int cast limits this to files under 2 GB.
-                int byteSize = (int)fileStream.Length;
-                data = new byte[byteSize];
+                data = new byte[(int)fileStream.Length];
                 fileStream.Read(data, 0, data.Length);
             }
 
