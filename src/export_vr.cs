@@ -16,21 +16,21 @@ public class export_vr : MonoBehaviour {
             transform.localScale = Vector3.zero;
         });
     }
-    public void run(string obj)
+    public void run(string exportPath)
     {
-        StartCoroutine(go(obj));
+        StartCoroutine(go(exportPath));
     }
-   public IEnumerator go(string obj)
+   public IEnumerator go(string exportPath)
     {
-        // Copies the player folder next to Assets into obj; Replace removes every "/Assets" in the
+        // Copies the player folder next to Assets into exportPath; Replace removes every "/Assets" in the
         // path, not just the last.
-        loop_path( Application.dataPath.Replace("/Assets", string.Empty)  + "/player", Application.dataPath.Replace("/Assets", string.Empty) + "/player", obj);
+        loop_path( Application.dataPath.Replace("/Assets", string.Empty)  + "/player", Application.dataPath.Replace("/Assets", string.Empty) + "/player", exportPath);
         string tem = all_project.btn_path.Replace(@"\", @"/");
         // Drops the final character, so btn_path must end with a separator; an empty path throws
         // here.
         tem = tem.Substring(0, tem.Length - 1);
 
-        loop_path(tem, tem, obj + "/rplayer_export_Data");
+        loop_path(tem, tem, exportPath + "/rplayer_export_Data");
         GameObject.Find("exportUI").GetComponent<DG.Tweening.DOTweenAnimation>().DOPlayBackwards();
 
         // Everything above runs in the first frame; the coroutine never waits.
@@ -69,7 +69,7 @@ public class export_vr : MonoBehaviour {
 
                         // Project name relative to btn_path, then start point local position and
                         // Euler angles, written with the current culture's number format.
-                        string[] ui = new string[]{all_project.btn_pathorname.Replace( all_project.btn_path,string.Empty)	, 
+                        string[] lines = new string[]{all_project.btn_pathorname.Replace( all_project.btn_path,string.Empty)	, 
 		target.transform.localPosition.x.ToString(),
 	     	target.transform.localPosition.y.ToString(),
 	   target.transform.localPosition.z.ToString(),
@@ -78,7 +78,7 @@ public class export_vr : MonoBehaviour {
 	     target.transform.localEulerAngles.z.ToString()};
 		
 
-        File.WriteAllLines(entries[i].Replace(header, dest) + "/Vive.txt", ui, System.Text.Encoding.UTF8);
+        File.WriteAllLines(entries[i].Replace(header, dest) + "/Vive.txt", lines, System.Text.Encoding.UTF8);
                      
                     loop_path(header, entries[i], dest);
                 }
