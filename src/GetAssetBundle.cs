@@ -215,7 +215,7 @@ public class GetAssetBundle : MonoBehaviour
         uiObj.name = "LoginUI";
         uiObj.transform.parent = GameObject.Find("Canvas").transform;
         var rt = uiObj.GetComponent<RectTransform>();
-        rt.anchoredPosition = new Vector3(0,0,0);
+        rt.anchoredPosition = Vector3.zero;
         uiObj.transform.localScale = Vector3.one;
         yield return uiObj;
         // Waits until the LoginUI component is present before the progress calls below use it.

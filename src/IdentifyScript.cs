@@ -20,7 +20,7 @@ public class IdentifyScript : MonoBehaviour {
         // null texture leaves the scale unchanged.
         texture = GetComponent<MeshRenderer>().materials[0].mainTexture; //获取texture资源
         gameObject.transform.localPosition = Vector3.zero; 
-        gameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
+        gameObject.transform.localEulerAngles = Vector3.zero;
         if(texture != null) {
             if(texture.width > texture.height) {
                 // The longer side gets 0.256 and the shorter side keeps the aspect ratio. A

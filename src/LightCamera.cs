@@ -119,8 +119,8 @@ public class lightCamera : MonoBehaviour {
                     fc.transform.GetComponent<forwardCamera>().pattern = true;
                     fc.transform.position = new Vector3(5.488988e-07f, 2.532033f, 6.278671f);
                     fc.transform.rotation = Quaternion.Euler(21.963f, 0, 0);
-                    fc.transform.GetComponent<forwardCamera>().target.position = new Vector3(0, 0, 0);
-                    fc.transform.GetComponent<forwardCamera>().target.localRotation = Quaternion.Euler(0, 0, 0);
+                    fc.transform.GetComponent<forwardCamera>().target.position = Vector3.zero;
+                    fc.transform.GetComponent<forwardCamera>().target.localRotation = Quaternion.identity;
                     fc.transform.GetComponent<forwardCamera>().distance = 6.77f;
                     fc.transform.GetComponent<forwardCamera>().chushihua();
 

@@ -17,7 +17,7 @@ public class MCamera : MonoBehaviour
     Quaternion direction;
     public GameObject LightObj;
 
-    private Vector3 Normal = new Vector3(0, 1, 0);
+    private Vector3 Normal = Vector3.up;
     int once = -1;
     public GameObject go;
     // Use this for initialization
@@ -28,7 +28,7 @@ public class MCamera : MonoBehaviour
         go.SetActive(false);
         // Both vectors are (0,1,0), so this yields the identity rotation. Changing Normal tilts
         // every gizmo relative to the camera.
-        direction = Quaternion.FromToRotation(new Vector3(0, 1, 0), Normal);
+        direction = Quaternion.FromToRotation(Vector3.up, Normal);
         // Start needs a scene object named "Directional light" that carries lightCamera. Update
         // reads both cameras without a null check.
         m_Camera = GameObject.Find("Directional light").GetComponent<lightCamera>().top_camera.GetComponent<Camera>();
@@ -95,7 +95,7 @@ public class MCamera : MonoBehaviour
                 // This stops repeated objects from stacking duplicate panels.
                 if (null == attrGrid.transform.Find("MainLightUI"))
                 {
-                    GameObject mainLight = GetAssetBundle.Instance.GetName("MainLightUI");
+                    GetAssetBundle.Instance.GetName("MainLightUI");
                     MainLightUI.Instance.SetOBJ(this.gameObject);
                 }
             }

@@ -29,7 +29,7 @@ public class StartScript
         foreach (Transform t in obj.transform)
         {
             if (t.name.StartsWith("uuid:"))
-                return t.name.Substring(5);
+                return t.name.Substring("uuid:".Length);
         }
         string id = Guid.NewGuid().ToString();
         GameObject child = new GameObject("uuid:" + id);

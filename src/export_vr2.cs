@@ -37,7 +37,7 @@ public class export_vr2 : MonoBehaviour {
 				// requested.
 				if (UnityEngine.GameObject.Find ("ParentObj").transform.FindChild ("初始点")) {
 					newCameraGo.transform.position = UnityEngine.GameObject.Find ("ParentObj").transform.FindChild ("初始点").position;
-					newCameraGo.transform.localScale = new Vector3 (1, 1, 1);
+					newCameraGo.transform.localScale = Vector3.one;
 					// Must precede the Find below, which looks the camera up by this name; a new
 					// instance carries a "(Clone)" suffix.
 					newCameraGo.name = "VRcamera";

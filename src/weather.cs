@@ -80,7 +80,7 @@ public class weather : MonoBehaviour{
     /// </summary>
     public void hide()
     {
-        GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
+        GetComponent<RectTransform>().localScale = Vector3.zero;
     }
 
     void Awake() {
