@@ -58,7 +58,7 @@ public class GridlinesImage : MonoBehaviour {
 
             // Becomes a sibling placed right after the target, so it shares its anchors' space and
             // draws on top. The target must have a parent.
-            transform.SetParent(go.transform.parent.transform);
+            transform.SetParent(go.transform.parent);
 
             transform.SetSiblingIndex(go.transform.GetSiblingIndex() + 1);
         } else {

@@ -118,7 +118,7 @@ public class Menu_Add : MonoBehaviour
                 Destroy(item.gameObject);
             }
         }
-        gameObject.transform.parent.transform.Find("Menu_Component").GetComponent<Menu_Component>().Close();
+        gameObject.transform.parent.Find("Menu_Component").GetComponent<Menu_Component>().Close();
         // Cleared last because the Menu_Component close above runs first.
         component = null;
     }

@@ -82,7 +82,7 @@ public class PositionNode : MonoBehaviour
 
         objList = new List<GameObject>();
         // The manager is found two levels above this panel, under "Manager".
-        mouse = parentGO.transform.parent.parent.transform.Find("Manager").GetComponent<MouseManager>();
+        mouse = parentGO.transform.parent.parent.Find("Manager").GetComponent<MouseManager>();
 
 
         //初始SetActive(false)
@@ -322,7 +322,7 @@ public class PositionNode : MonoBehaviour
         }
         else
         {
-            nodeObj = GameObject.Find("NodeParentObj").gameObject;
+            nodeObj = GameObject.Find("NodeParentObj");
         }
 
         // The preview parent is turned 180 degrees about Y. This happens on every Open, including

@@ -351,7 +351,7 @@ public class RotationNode : MonoBehaviour
         }
         else
         {
-            nodeObj = GameObject.Find("NodeParentObj").gameObject;
+            nodeObj = GameObject.Find("NodeParentObj");
         }
        
         // The root is turned 180° about Y, presumably to face the node camera; the clones are

@@ -65,7 +65,7 @@ public class export_vr : MonoBehaviour {
                         Directory.CreateDirectory(entries[i].Replace(header, dest));
                     }
 
-                        GameObject target = UnityEngine.GameObject.Find("ParentObj").transform.FindChild("初始点").transform.gameObject;
+                        GameObject target = UnityEngine.GameObject.Find("ParentObj").transform.FindChild("初始点").gameObject;
 
                         // Project name relative to btn_path, then start point local position and
                         // Euler angles, written with the current culture's number format.

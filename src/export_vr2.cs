@@ -29,7 +29,7 @@ public class export_vr2 : MonoBehaviour {
 					newCameraGo = (UnityEngine.GameObject)GameObject.Instantiate (Resources.Load("exportor/CapturePanorama/VRcamera"));
 				}
 				else {
-					newCameraGo = UnityEngine.GameObject.Find ("VRcamera").gameObject;
+					newCameraGo = UnityEngine.GameObject.Find ("VRcamera");
 					newCameraGo.transform.GetComponent<UnityEngine.Camera> ().enabled = true;
 					newCameraGo.transform.parent = UnityEngine.GameObject.Find ("ParentObj").transform;
 				}
