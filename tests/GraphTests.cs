@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Node graph (issue 4): groups of components built in code from the project's classes, driven through their handlers.
+/// Node graph: groups of components built in code from the project's classes, driven through their handlers.
 /// </summary>
 public class GraphTests
 {
