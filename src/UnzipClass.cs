@@ -39,11 +39,6 @@ internal class UnZipClass
                 string fileName = Path.GetFileName(entry.Name);
                 if (!String.IsNullOrEmpty(fileName))
                 {
-                    if (entry.CompressedSize == 0)
-                    { // An empty file is created as it is, and the entries after it are still extracted.
-                        File.Create(unZipFilePath + fileName).Dispose();
-                        continue;
-                    }
                     using (FileStream stream = File.Create(unZipFilePath + fileName))
                     {
                         while (true)
